@@ -1,0 +1,40 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.Playables;
+using UnityEngine.UI;
+
+
+public class ChangePlay : MonoBehaviour
+{
+    public EgoPlayTween tween;
+
+    public bool startState;
+
+    bool state;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // This local hides the field; SetState still writes the field.
+        var state = startState;
+        SetState(state);
+    }
+
+
+    /// <summary>
+    /// state mirrors the last value passed to tween.Play, so the toggle always flips relative to
+    /// that.
+    /// </summary>
+    void SetState(bool state)
+    {
+        tween.Play(state);
+        this.state = state;
+    }
+
+    public void ChangeIsShow()
+    {
+        SetState(!state);
+
+    }
+
+}

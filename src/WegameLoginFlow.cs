@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WegameLoginFlow : BaseLoginFlow
+{
+    protected override void OnLoginHandle()
+    {
+        LoginSuccessHandle();
+    }
+}

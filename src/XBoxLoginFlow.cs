@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class XBoxLoginFlow : BaseLoginFlow
+{
+    protected override void OnLoginHandle()
+    {
+        LoginSuccessHandle();
+    }
+}
