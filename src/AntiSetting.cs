@@ -121,7 +121,7 @@ public class AntiSetting : ScriptableObject
         /// Each range holds amounts in fen. A limit of zero or less forbids top-ups for that age
         /// range.
         /// </summary>
-        public AntiPayRange[] limitSettings;
+        public System.Collections.Generic.List<AntiPayRange> limitSettings;
     }
 
     [System.Serializable]

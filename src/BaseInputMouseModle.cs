@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// Lets the gamepad cursor drive Unity UI: its position replaces the mouse position, and button A
 /// acts as mouse button 0.
 /// </summary>
-public class BaseInputMouseModle : BaseInput
+public class BaseInputMouseModle : UnityEngine.EventSystems.BaseInput
 {
     public override Vector2 mousePosition
     {

@@ -11,7 +11,7 @@ using UnityEngine.Events;
 /// <summary>
 /// 动画管理基类
 /// </summary>
-public class BaseMotion : BaseObject
+public class BaseMotion : BaseObject, IMotion
 {
 	[HideInInspector]
 	public UnityEvent onFinished;

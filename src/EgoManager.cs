@@ -319,6 +319,7 @@ public class EgoManager : BaseObject {
 	 * the Dark to Light, Camera Fade has completed 
 	 * @param complete the Fade Complete handle 
 	 * */
+	public void DarkToLight(){ DarkToLight(0.2f); }
 	public void DarkToLight(float time){ DarkToLight(time, null); }
 	public void DarkToLight(float time, System.Action complete){
 		if(camreaFade != null){

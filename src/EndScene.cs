@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using GameUtils.Scene;
+using static GameUtils.Scene;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Fill_14_1 : DynamicObject
+public class Fill_14_1 : DynamicObject, IHitDownTarget
 {
     public List<Color> colors;
     SpriteRenderer spriteRenderer;

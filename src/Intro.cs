@@ -129,7 +129,7 @@ public class Intro : MonoBehaviour
     {
         if (e == "zoomIn")
         {
-            maskEffect();
+            maskEffect.Invoke();
             envelope.AddCustomEvent(ZoomIn);
         }
     }

@@ -58,6 +58,11 @@ public class LogicModule : EgoModule
         EgoEffectManager.Play(darkEffect, strong, finishHandle);
     }
 
+    public void ShowHoleEffect(bool isForward)
+    {
+        ShowHoleEffect(isForward, false, null);
+    }
+
     public void ShowHoleEffect(bool isForward, bool strong, Action finishHandle)
     {
         if (EgoEffectManager.IsRunning && !strong) return;//正在播放

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// A vertical slider that snaps to multiples of size. index runs from 1 to maxGrid and is written
 /// to the dynamic condition when the slider is let go.
 /// </summary>
-public class MoveToLock_2_1 : TouchInput
+public class MoveToLock_2_1 : TouchInput, IHitTarget
 {
     public Transform digiParent;
     public int size;

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameUtils;
+using static GameUtils;
 
 public class PhotographWindow : EgoWindow
 {

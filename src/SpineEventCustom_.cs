@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Spine;
+using Event = Spine.Event;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;
@@ -7,7 +8,7 @@ using UnityEngine.Events;
 [System.Serializable]
 public class SpineEventData
 {
-    [SpineEvent(dataField = "skeletonAnimation")]
+    [Spine.Unity.SpineEvent(dataField = "skeletonAnimation")]
     public string name;
     public UnityEvent Event;
 }

@@ -1,4 +1,5 @@
 using Spine;
+using Event = Spine.Event;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.Events;

@@ -72,9 +72,9 @@ public class UseItem_27 : ItemUse
         if (index != -1)
         {
             if (loadEnd)
-                itemUses[index].UseItemEvent();
+                itemUses[index].UseItemEvent.Invoke();
             else
-                itemUses[index].SetUseEndEvent();
+                itemUses[index].SetUseEndEvent.Invoke();
         }
         else if (this.index != -1)
         {

@@ -54,7 +54,7 @@ namespace Prinebex
             var value = defaultValue;
             if (HasData(key))
             {
-                float.TryParse(GetData(key), out value);
+                float.TryParse(GetData(key, ""), out value);
             }
             return value;
         }
@@ -64,7 +64,7 @@ namespace Prinebex
             var value = defaultValue;
             if (HasData(key))
             {
-                int.TryParse(GetData(key), out value);
+                int.TryParse(GetData(key, ""), out value);
             }
             return value;
         }

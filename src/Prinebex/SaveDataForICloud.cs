@@ -45,7 +45,7 @@ namespace Prinebex
             // The key is checked first so that an absent key returns defaultValue.
             if (HasData(key))
             {
-                float.TryParse(GetData(key), out value);
+                float.TryParse(GetData(key, ""), out value);
             }
             return value;
         }
@@ -55,7 +55,7 @@ namespace Prinebex
             var value = defaultValue;
             if (HasData(key))
             {
-                int.TryParse(GetData(key), out value);
+                int.TryParse(GetData(key, ""), out value);
             }
             return value;
         }

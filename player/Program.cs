@@ -1,0 +1,214 @@
+// The start: does the host's part. It loads the boot object (MainObject), runs the stand-in's player
+// loop and feeds it the player's devices, one command a line on standard input:
+//   click <object>, drag <object> <dx> <dy>, tap <x> <y>, key <KeyCode>, type <InputField object> <text>,
+//   wait <seconds>, tree, quit
+// Log lines and tree output go to standard output. With no more input, the player ends.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Headless;
+using UnityEngine.UI;
+
+public static class Program
+{
+	const float SettleSeconds = 0.5f;
+
+	public static int Main(string[] args)
+	{
+		Console.OutputEncoding = Encoding.UTF8;
+		Player.Boot();
+		GameObject boot = Resources.Load<GameObject>("MainObject");
+		if (boot == null)
+		{
+			Console.WriteLine("Error: boot object Resources/MainObject not found");
+			return 1;
+		}
+		UnityEngine.Object.Instantiate(boot).name = boot.name;
+		Run(1f);
+
+		string line;
+		while (!Player.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				continue;
+			}
+			Console.WriteLine("> " + line);
+			try
+			{
+				if (!Execute(line))
+				{
+					break;
+				}
+			}
+			catch (Exception e)
+			{
+				Console.WriteLine("Error: " + e.Message);
+			}
+		}
+		Console.WriteLine("Player ended");
+		return 0;
+	}
+
+	static void Run(float seconds)
+	{
+		int frames = (int)Math.Round(seconds * 60f);
+		for (int i = 0; i < frames && !Player.QuitRequested; i++)
+		{
+			Player.Step();
+		}
+	}
+
+	static float Number(string s)
+	{
+		return float.Parse(s, CultureInfo.InvariantCulture);
+	}
+
+	/// <summary>Runs one command; false ends the player.</summary>
+	static bool Execute(string line)
+	{
+		string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string command = parts[0].ToLowerInvariant();
+		switch (command)
+		{
+			case "quit":
+				return false;
+			case "wait":
+				Run(Number(parts[1]));
+				return true;
+			case "tree":
+				Console.Write(Tree());
+				return true;
+			case "click":
+				HeadlessInput.Click(FindObject(line.Substring(line.IndexOf(' ') + 1).Trim()));
+				break;
+			case "drag":
+				HeadlessInput.Drag(FindObject(parts[1]), Number(parts[2]), Number(parts[3]));
+				break;
+			case "tap":
+				HeadlessInput.Tap(Number(parts[1]), Number(parts[2]));
+				break;
+			case "key":
+				HeadlessInput.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
+				break;
+			case "type":
+				HeadlessInput.Type(FindObject(parts[1]), string.Join(" ", parts.Skip(2)));
+				break;
+			default:
+				Console.WriteLine("Error: unknown command " + command);
+				return true;
+		}
+		Run(SettleSeconds);
+		return true;
+	}
+
+	static IEnumerable<GameObject> All(GameObject root)
+	{
+		yield return root;
+		foreach (Transform child in root.transform)
+		{
+			foreach (GameObject go in All(child.gameObject))
+			{
+				yield return go;
+			}
+		}
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	/// <summary>
+	/// The active object whose path ends with the given name or path; where several match, the one
+	/// drawn last (on top) wins.
+	/// </summary>
+	static GameObject FindObject(string path)
+	{
+		string suffix = "/" + path.Trim('/');
+		GameObject found = null;
+		foreach (GameObject root in Player.RootObjects())
+		{
+			foreach (GameObject go in All(root))
+			{
+				if (go.activeInHierarchy && ("/" + PathOf(go.transform)).EndsWith(suffix, StringComparison.Ordinal))
+				{
+					found = go;
+				}
+			}
+		}
+		if (found == null)
+		{
+			throw new ArgumentException("no active object " + path);
+		}
+		return found;
+	}
+
+	/// <summary>The active screens and windows with their texts, toggles, sliders and buttons.</summary>
+	static string Tree()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GameObject root in Player.RootObjects())
+		{
+			foreach (GameObject go in All(root))
+			{
+				EgoScreen screen = go.GetComponent<EgoScreen>();
+				if (screen == null || !go.activeInHierarchy)
+				{
+					continue;
+				}
+				sb.AppendLine((screen is EgoWindow ? "Window " : "Scene ") + go.name + " (" + screen.GetType().Name + ")");
+				foreach (GameObject child in All(go).Skip(1))
+				{
+					if (!child.activeInHierarchy)
+					{
+						continue;
+					}
+					string path = PathOf(child.transform).Substring(PathOf(go.transform).Length + 1);
+					foreach (string item in Describe(child))
+					{
+						sb.AppendLine("  " + path + " " + item);
+					}
+				}
+			}
+		}
+		return sb.ToString();
+	}
+
+	static IEnumerable<string> Describe(GameObject go)
+	{
+		Text text = go.GetComponent<Text>();
+		if (text != null)
+		{
+			yield return "text \"" + text.text + "\"";
+		}
+		TextMesh mesh = go.GetComponent<TextMesh>();
+		if (mesh != null)
+		{
+			yield return "text \"" + mesh.text + "\"";
+		}
+		if (go.GetComponent<Button>() != null)
+		{
+			yield return "button";
+		}
+		Toggle toggle = go.GetComponent<Toggle>();
+		if (toggle != null)
+		{
+			yield return "toggle " + (toggle.isOn ? "on" : "off");
+		}
+		Slider slider = go.GetComponent<Slider>();
+		if (slider != null)
+		{
+			yield return "slider " + slider.value.ToString("0.##", CultureInfo.InvariantCulture);
+		}
+		InputField input = go.GetComponent<InputField>();
+		if (input != null)
+		{
+			yield return "input \"" + input.text + "\"";
+		}
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Purchase part of GameController; its members are static, so the interface only marks it.
+/// </summary>
+public interface IBuyController
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Input part of GameController.
+/// </summary>
+public interface IInputController
+{
+	void InputUpdate();
+}
