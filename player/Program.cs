@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
 
-public static class Program
+public static class PlayerHost
 {
 	const float SettleSeconds = 0.5f;
 
@@ -127,7 +127,7 @@ public static class Program
 	/// The active object whose path ends with the given name or path; where several match, the one
 	/// drawn last (on top) wins.
 	/// </summary>
-	static GameObject FindObject(string path)
+	public static GameObject FindObject(string path)
 	{
 		string suffix = "/" + path.Trim('/');
 		GameObject found = null;
@@ -149,7 +149,7 @@ public static class Program
 	}
 
 	/// <summary>The active screens and windows with their texts, toggles, sliders and buttons.</summary>
-	static string Tree()
+	public static string Tree()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (GameObject root in Player.RootObjects())
