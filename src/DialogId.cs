@@ -2,8 +2,7 @@
 /// Rows of the dialog tables (Resources/Config/dialog_*.csv). A member's number is the id of its
 /// row, and names are also parsed from data (product.csv itemName/itemDesc). An achievement's
 /// explanation row follows its name row (GameController.ShowLockAchievement reads achId + 1).
-/// Scene captions would take 2000 + 10n ... 2009 + 10n (SceneTextController), so that range is
-/// kept free here.
+/// Scene captions take 2000 + 10n ... 2009 + 10n (SceneTextController), kept free of other rows.
 /// </summary>
 public enum DialogId
 {
@@ -32,4 +31,8 @@ public enum DialogId
     achivement_net_explain = 1208,
     achivement_sixteenYears = 1209,
     achivement_sixteenYears_explain = 1210,
+
+    // Scene captions of level cc1 (SceneTextController reads 2000 + 10n ... 2009 + 10n for level ccn)
+    caption_1_1 = 2010,
+    caption_1_2 = 2011,
 }

@@ -34,6 +34,7 @@ public class FallMotion : SimpleMotion
 		to.y = isOneWay ? screenHeight : tempV.y;
 		posTweener.from = from;
 		posTweener.to = to;
+		posTweener.worldSpace = true;
 
 		TweenAlpha alphaTweener = AddEffect<TweenAlpha>();
 		alphaTweener.from = isOneWay ? 1 : 0;

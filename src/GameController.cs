@@ -517,7 +517,8 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         This.BGMAudio1.clip = This.BGMAudio2.clip;
         This.BGMAudio1.volume = This.BGMAudio2.volume;
         This.BGMAudio1.time = This.BGMAudio2.time;
-        This.BGMAudio1.UnPause();
+        // Play, not UnPause: BGMAudio1 was never playing (UnPause starts nothing), so the old track would be silent.
+        This.BGMAudio1.Play();
         float startVolume = This.BGMAudio1.volume;
         float endVolume = 0;
         float volumeSize = 1;

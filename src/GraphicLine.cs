@@ -166,9 +166,9 @@ public class GraphicLine : BaseObject, IDragHandler, IPointerDownHandler, IPoint
 		// A repeated position paints a single dot; otherwise a segment is drawn from the last
 		// point. At 1920 px wide a pen line is 6.4 px and an eraser line (size 5) is 32 px.
 		if (!lastPosi.Equals(eventData.position)) {
-			Isoland2.Drawing.PaintLine(lastPosi, eventData.position, Screen.width * size / 300, color, Screen.width * size, Texture2);
+			Drawing.PaintLine(lastPosi, eventData.position, Screen.width * size / 300, color, Screen.width * size, Texture2);
 		} else {
-			Isoland2.Drawing.Paint(lastPosi, Screen.width * size / 400, color, Screen.width * size, Texture2);
+			Drawing.Paint(lastPosi, Screen.width * size / 400, color, Screen.width * size, Texture2);
 		}
 		lastPosi = eventData.position;
 		// Without Apply the pixel changes never reach the displayed texture.

@@ -17,8 +17,8 @@ public class JumpMotion : SimpleMotion
 		toPos = tempPosV;
 		fromPos = tempPosV;
 
-		Vector2 fromScale;
-		Vector2 toScale;
+		Vector3 fromScale;
+		Vector3 toScale;
 		fromScale = toScale = tweenTarget.transform.localScale;
 
 		float screenHeight = Screen.height;
@@ -32,6 +32,7 @@ public class JumpMotion : SimpleMotion
 		toPos.y = isOneWay ? tempPosV.y : screenHeight;
 		posTweener.from = fromPos;
 		posTweener.to = toPos;
+		posTweener.worldSpace = true;
 
 		//缩放
 		TweenScale scaleTweener = AddEffect<TweenScale>();

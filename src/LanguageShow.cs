@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class LanguageShow : BaseObject
 {
-    List<LanguageShowData> languageShowDatas;
+    public List<LanguageShowData> languageShowDatas;
 
 
     protected override void OnStart()

@@ -67,7 +67,7 @@ public class LevelControlModule : EgoModule
 
     private void OnLevelLoadingHandle(string level)
     {
-
+        lastLevel = currentLevel;
     }
 
     private void OnLevelLoadedHandle(string level)

@@ -58,9 +58,19 @@ public class MouseModelManager : MonoBehaviour
 
     private void Init()
     {
-        // The object deactivates right after registering. Update does not run until something
-        // reactivates it.
-        this.gameObject.SetActive(false);
+        // Touch platforms have no gamepad cursor: the object deactivates right after registering.
+        if (EgoInputManager.Current is EgoTouchInput)
+        {
+            this.gameObject.SetActive(false);
+            return;
+        }
+
+        mouseControlBase = new MouseControlPC();
+        mouseControlBase.OnLeftAxisDownHandle = OnLeftAxisDown;
+        mouseControlBase.OnLeftAxisUpHandle = OnLeftAxisUp;
+        mouseControlBase.OnRightAxisDownHandle = OnRightAxisDown;
+        mouseControlBase.OnRightAxisUpHandle = OnRightAxisUp;
+        isInit = true;
     }
 
     private void Update()

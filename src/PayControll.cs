@@ -37,6 +37,9 @@ public class PayControll : IAPBase
 
     public void InitPlatformIAP()
     {
+        _activeIap = Application.platform == RuntimePlatform.IPhonePlayer ? new IAPForIOS()
+            : Application.platform == RuntimePlatform.Android ? new IAPForGooglePlay()
+            : Application.isEditor ? new IAPForEditor() : (BaseIAP)null;
         if (_activeIap != null)
         {
             _activeIap.Init(this);

@@ -14,8 +14,8 @@ public class PopupMotion : SimpleMotion
 	{
 		base.OnInitEffectHandle();
 
-		Vector2 from;
-		Vector2 to;
+		Vector3 from;
+		Vector3 to;
 
 		from = to = tweenTarget.transform.localScale;
 		bool isOneWay = motionType == MotionType.MoveIn;

@@ -52,9 +52,10 @@ public class PullMotion : SimpleMotion
 
 		posTweener.from = fromPos;
 		posTweener.to = toPos;
+		posTweener.worldSpace = true;
 
-		Vector2 fromScale;
-		Vector2 toScale;
+		Vector3 fromScale;
+		Vector3 toScale;
 		fromScale = toScale = tweenTarget.transform.localScale;
 		//缩放
 		TweenScale scaleTweener = AddEffect<TweenScale>();

@@ -16,6 +16,8 @@ public class SceneTextController : TouchInput
 
     void Start()
     {
+        // This Start replaces BaseObject's, so OnStart (the language subscription) is called here.
+        OnStart();
         // With no ids set in the inspector, ids are taken from the level name: drop its first two
         // characters, then split the rest on '_'.
         if (dialogIds.Count <= 0)
@@ -73,10 +75,10 @@ public class SceneTextController : TouchInput
             // following call shows the next id.
             currentSceneText = Instantiate<SceneText>(this.sceneText, transform);
             currentSceneText.gameObject.SetActive(true);
-            ReloadText();
             currentSceneText.EndEvent += Next;
             Index++;
             Index = GameUtils.LoopIndex(Index, dialogIds.Count);
+            ReloadText();
         }
     }
     protected override void OnStart()
@@ -87,7 +89,8 @@ public class SceneTextController : TouchInput
     }
     void ReloadText()
     {
-        currentSceneText.SetDialogId(dialogIds[Index]);
+        // Index already points at the following id; the current caption shows the one before it.
+        currentSceneText.SetDialogId(dialogIds[GameUtils.LoopIndex(Index - 1, dialogIds.Count)]);
     }
     protected override void OnDestroy()
     {

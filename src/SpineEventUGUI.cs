@@ -36,8 +36,9 @@ public class SpineEventUGUI : BaseObject
     event System.Action<string> OnCustomEvent;
     public void AddCustomEvent(System.Action<string> addEvent)
     {
-        OnCustomEvent += addEvent;
+        // The remover is added to the handler first, so the pair is subscribed and removed together (one-shot).
         addEvent += (string data) => OnCustomEvent -= addEvent;
+        OnCustomEvent += addEvent;
     }
 
     private void OnEvent(TrackEntry trackEntry, Event e)

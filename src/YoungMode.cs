@@ -23,6 +23,9 @@ public class YoungMode : BaseObject
 	{
 		base.OnStart ();
 		GUIControl.On_SceneChangeHandle+=OnSceneChange;
+		// The first screen may already be up (the login can finish in the same frame), so it is
+		// applied here too.
+		OnSceneChange (ScreenName.None, GUIControl.CurrentSceneName);
 		SetPos ();
 	}
 
@@ -40,7 +43,7 @@ public class YoungMode : BaseObject
 	
 	/// <summary>
 	/// Runs on every screen change. On a matching screen with Chinese selected it restores the
-	/// saved teen state.
+	/// saved teen state; otherwise both buttons are hidden.
 	/// </summary>
 	void   OnSceneChange(ScreenName oldState,ScreenName newState)
 	{
@@ -52,7 +55,7 @@ public class YoungMode : BaseObject
 		}
 		else
 		{
-			NotDisplayButton( val );
+			NotDisplayButton( false );
 		}
 			
 	}

@@ -12,6 +12,7 @@ public class YoungModeControl : BaseObject
 	protected override void OnStart ()
 	{
 		base.OnStart ();
+		Init ();
 	}
 	
 	public void Init()

@@ -51,11 +51,11 @@ namespace Prinebex
                 {
                     // These bytes are in the length-prefixed form written from JsonBytes, not
                     // plain JSON text.
-                    LoadSaveData(bytes, null);
+                    LoadSaveData(bytes, slotName);
                 }
                 else
                 {
-                    LoadSaveData("", null);
+                    LoadSaveData("", slotName);
                 }
 
                 LogInfo("读取存档成功：" + filePath + "===数据量:" + (bytes != null ? bytes.Length : 0));
@@ -236,7 +236,7 @@ namespace Prinebex
             }
             catch (Exception e)
             {
-                SaveFail(slotName, e.Message);
+                SaveFail(e.Message, slotName);
                 LogInfo("存档保存失败：" + e.Message);
             }
         }

@@ -108,6 +108,7 @@ namespace Prinebex
         protected override void OnSaveDataHandle(string slotName, SlotSaveParam saveParam)
         {
             PlayerPrefs.Save();
+            SaveSuccess(slotName);
             LogInfo("SaveDataForPlayerPres存储成功");
         }
     }

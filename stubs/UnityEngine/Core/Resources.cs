@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources, ScriptableObject and TextAsset (headless engine stub): assets are files
-// under the resources root (text, JSON prefabs and .asset files, PNG/JPG images, WAV sounds).
+// under the resources root (text, JSON prefabs and .asset files, PNG/JPG images, WAV sounds; materials and fonts
+// are blank placeholders: .mat, .ttf/.otf).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -128,6 +129,8 @@ namespace UnityEngine
 				else asset = tex;
 			}
 			else if (ext == ".wav" && type.IsAssignableFrom(typeof(AudioClip))) asset = Cached(file, () => LoadWav(file, name));
+			else if (ext == ".mat" && type.IsAssignableFrom(typeof(Material))) asset = Cached(file, () => new Material((Shader)null) { name = name });
+			else if ((ext == ".ttf" || ext == ".otf") && type.IsAssignableFrom(typeof(Font))) asset = Cached(file, () => new Font(name));
 			else return null;
 			return asset != null && type.IsInstanceOfType(asset) ? asset : null;
 		}

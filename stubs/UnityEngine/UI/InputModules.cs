@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-	// What the input modules read; a project subclass set as inputOverride replaces the device (e.g. a virtual cursor).
+	// What the input modules read; a project subclass on the module's object (or set as inputOverride) replaces the device (e.g. a virtual cursor).
 	public class BaseInput : UIBehaviour
 	{
 		public virtual Vector2 mousePosition { get { return Input.mousePosition; } }
@@ -32,7 +32,7 @@ namespace UnityEngine.EventSystems
 				if (m_DefaultInput == null)
 				{
 					foreach (var b in GetComponents<BaseInput>())
-						if (b != null && b.GetType() == typeof(BaseInput)) { m_DefaultInput = b; break; }
+						if (b != null && b.GetType() != typeof(BaseInput)) { m_DefaultInput = b; break; }
 					if (m_DefaultInput == null) m_DefaultInput = gameObject.AddComponent<BaseInput>();
 				}
 				return m_DefaultInput;

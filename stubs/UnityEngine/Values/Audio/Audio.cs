@@ -29,7 +29,7 @@ namespace UnityEngine
 	/// isPlaying stays true while time &lt; clip length (or the source loops); time advances by the
 	/// unscaled frame time (audio ignores Time.timeScale) at the start of each frame, on active and enabled
 	/// sources. playOnAwake sources with a clip start on the first frame they are active.
-	/// PlayOneShot records the clips in OneShots; PlayClipAtPoint in PlayedAtPoint.
+	/// PlayOneShot records the clips in OneShots (their volume scales in OneShotVolumes); PlayClipAtPoint in PlayedAtPoint.
 	/// </summary>
 	public sealed class AudioSource : Behaviour
 	{
@@ -47,6 +47,8 @@ namespace UnityEngine
 
 		/// <summary>Clips played with PlayOneShot on this source, in order.</summary>
 		public readonly List<AudioClip> OneShots = new List<AudioClip>();
+		/// <summary>The volumeScale of each PlayOneShot, in the order of OneShots.</summary>
+		public readonly List<float> OneShotVolumes = new List<float>();
 		/// <summary>Clips played with the static PlayClipAtPoint, in order.</summary>
 		public static readonly List<AudioClip> PlayedAtPoint = new List<AudioClip>();
 
@@ -103,6 +105,7 @@ namespace UnityEngine
 		{
 			if (clip == null) { Debug.LogWarning("PlayOneShot was called with a null AudioClip."); return; }
 			OneShots.Add(clip);
+			OneShotVolumes.Add(volumeScale);
 		}
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)

@@ -18,6 +18,13 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Func<string, object[], object>> handlers = new Dictionary<string, Func<string, object[], object>>();
 
+		// The plug-ins' Java-side stand-ins register themselves from their module initializer.
+		static AndroidBridge()
+		{
+			try { System.Runtime.CompilerServices.RuntimeHelpers.RunModuleConstructor(Assembly.Load("Plugins").ManifestModule.ModuleHandle); }
+			catch (Exception) { }
+		}
+
 		public static void Register(string className, Func<string, object[], object> handler) { lock (handlers) handlers[className] = handler; }
 		public static void Unregister(string className) { lock (handlers) handlers.Remove(className); }
 		public static bool IsRegistered(string className) { lock (handlers) return handlers.ContainsKey(className); }
