@@ -76,6 +76,7 @@ public static class PlayerHost
 		switch (command)
 		{
 			case "quit":
+				Application.Quit();
 				return false;
 			case "wait":
 				Run(Number(parts[1]));

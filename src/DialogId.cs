@@ -19,6 +19,8 @@ public enum DialogId
     // Items (name, explanation)
     item_intro_logo2 = 1101,
     item_intro_logo2_explain = 1102,
+    item_key = 1103,
+    item_key_explain = 1104,
 
     // Achievements (name, explanation)
     achivement_photo = 1201,

@@ -47,7 +47,7 @@ public abstract class EgoTweener : BaseObject
 	private float delayLeft;
 
 	/// <summary>
-	/// The ease-in-out curve (0,0)-(1,1).
+	/// The curve (0,0)-(1,1) with slope 1 at both keys (a straight line), as SimpleMotion has.
 	/// </summary>
 	protected static AnimationCurve DefaultCurve()
 	{

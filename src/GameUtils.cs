@@ -174,27 +174,19 @@ public static class GameUtils
 		}
 
 		/// <summary>
-		/// Captures the screen the camera renders to and returns it at once (screen size). The PNG written
-		/// to path + fileName is scaled by scale (0..1; 1 or more keeps full size) and saved on a worker
-		/// thread; onSaved gets the file path and bytes (bytes null when the write fails).
+		/// Captures the screen the camera renders to and returns it at once (screen size). The PNG of the
+		/// same size is written to path + fileName on a worker thread; quality (a JPG's) does not apply to
+		/// it. onSaved gets the file path and bytes (bytes null when the write fails).
 		/// </summary>
-		public static Texture2D SaveCaptureImageAsyn(Camera camera, string path, string fileName, Action<ImageIOEventData> onSaved, float scale)
+		public static Texture2D SaveCaptureImageAsyn(Camera camera, string path, string fileName, Action<ImageIOEventData> onSaved, float quality)
 		{
 			if (camera == null)
 			{
 				Debug.LogError("SaveCaptureImageAsyn: camera can not be null");
 				return null;
 			}
-			Rect rect = new Rect(0, 0, Screen.width, Screen.height);
-			Texture2D shot = EgoTool.CaptureScreenshot(rect);
-			Texture2D file = shot;
-			if (scale > 0f && scale < 1f)
-			{
-				// A second read of the same frame, scaled down for the file only.
-				file = EgoTool.CaptureScreenshot(rect);
-				TextureScale.Point(file, Mathf.Max(1, (int)(Screen.width * scale)), Mathf.Max(1, (int)(Screen.height * scale)));
-			}
-			byte[] bytes = file.EncodeToPNG();
+			Texture2D shot = EgoTool.CaptureScreenshot(new Rect(0, 0, Screen.width, Screen.height));
+			byte[] bytes = shot.EncodeToPNG();
 			string filePath = path + fileName;
 			Task.Run(() =>
 			{

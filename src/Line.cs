@@ -136,9 +136,9 @@ public class Line : MonoBehaviour
             }
         }
 
-        // The piece before the first cut point is kept if it has at least 3 points. The piece from
-        // the last cut point onward is kept if it has at least 4. An empty index1s throws at
-        // index1s[0], and the catch leaves no new pieces.
+        // The piece before the first cut point and the piece after the last cut point are each kept
+        // if they have at least 3 points. An empty index1s throws at index1s[0], and the catch
+        // leaves no new pieces.
         try
         {
             if (index1s[0] > 2)
@@ -147,7 +147,7 @@ public class Line : MonoBehaviour
             }
             if (index1s[index1s.Count - 1] < pointList.Count - 3)
             {
-                CreateLine(lines).SetPositions(pointList.GetRange(index1s[index1s.Count - 1], pointList.Count - index1s[index1s.Count - 1]).ToArray());
+                CreateLine(lines).SetPositions(pointList.GetRange(index1s[index1s.Count - 1] + 1, pointList.Count - index1s[index1s.Count - 1] - 1).ToArray());
             }
         }
         catch (System.Exception)

@@ -61,6 +61,14 @@ public class RollObject : BaseObject
 		UpdateContent();
 	}
 
+	/// <summary>
+	/// A vertical drag given as a number (NumberRollInput's drag change).
+	/// </summary>
+	public void AddSize(float size)
+	{
+		AddSize(new Vector2(0, size));
+	}
+
 	public void OnEnd()
 	{
 		offset = 0;

@@ -4,9 +4,23 @@ public class TouchController : MonoBehaviour
 {
     
 
-    // Update is called once per frame
+    /// <summary>
+    /// A press, each held frame and the release reach the collider under the pointer.
+    /// </summary>
     void Update()
     {
+        if (Input.GetMouseButtonDown(0))
+        {
+            Hit(OnHitDown);
+        }
+        if (Input.GetMouseButton(0))
+        {
+            Hit(OnHit);
+        }
+        if (Input.GetMouseButtonUp(0))
+        {
+            Hit(OnHitUp);
+        }
     }
 
     /// <summary>

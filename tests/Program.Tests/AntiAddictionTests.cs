@@ -264,6 +264,8 @@ namespace Program.Tests
 			host.Run(0.1f);
 			GameObject child = host.Find("AntiTimeUI(Clone)/Child");
 			HeadlessInput.Drag(child, -500, 300);
+			host.Run(0.05f);
+			Assert.True(child.transform.position.x < 150);
 			host.Run(0.5f);
 			// 300x60 at the top-left corner: its centre stays half its size inside the screen.
 			Assert.Equal(new Vector3(150, 1050, 0), child.transform.position);

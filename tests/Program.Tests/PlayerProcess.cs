@@ -21,6 +21,9 @@ namespace Program.Tests
 				UseShellExecute = false,
 			};
 			info.Environment["UNITY_PERSISTENT_DATA_PATH"] = DataPath;
+			// In-process tests may set these for a moment; a child starts from the defaults unless asked.
+			info.Environment.Remove("UNITY_PLATFORM");
+			info.Environment.Remove("UNITY_SYSTEM_LANGUAGE");
 			if (env != null)
 			{
 				foreach (KeyValuePair<string, string> kv in env)

@@ -84,6 +84,40 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void SpineEventUGUIAndSpineEventCustomAnswerTheirEvents()
+		{
+			GameObject go = new GameObject("Lid");
+			SkeletonGraphic graphic = go.AddComponent<SkeletonGraphic>();
+			SpineEventUGUI lid = go.AddComponent<SpineEventUGUI>();
+			int closed = 0, custom = 0;
+			List<string> heard = new List<string>();
+			lid.animationNmae = "act_close";
+			lid.CompleteEvent = new UnityEvent();
+			lid.CompleteEvent.AddListener(() => closed++);
+			GameObject actor = new GameObject("Custom");
+			actor.AddComponent<SkeletonAnimation>().AnimationName = "idle";
+			SpineEventCustom spineCustom = actor.AddComponent<SpineEventCustom>();
+			spineCustom.spineEventDatas = new List<SpineEventData> { new SpineEventData { name = "ring", Event = new UnityEvent() } };
+			spineCustom.spineEventDatas[0].Event.AddListener(() => custom++);
+			host.Run(0.1f);
+
+			lid.Play("act_close");
+			lid.AddCustomEvent(heard.Add);
+			Fire(graphic.AnimationState, "open");
+			Fire(graphic.AnimationState, "open");
+			Fire(spineCustom.SkeletonAnimation.AnimationState, "ring");
+			Fire(spineCustom.SkeletonAnimation.AnimationState, "other");
+			host.Run(1.5f);
+			Assert.Equal("act_close", lid.PlayingAni);
+			Assert.Equal(1, closed);
+			Assert.Equal(new[] { "open" }, heard);
+			Assert.Equal(1, custom);
+			Object.Destroy(go);
+			Object.Destroy(actor);
+			host.Run(0.1f);
+		}
+
+		[Fact]
 		public void SpineHelpersPlayTheirAnimationsOnTheClock()
 		{
 			GameObject root = new GameObject("Helpers");

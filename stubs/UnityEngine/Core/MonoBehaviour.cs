@@ -45,4 +45,11 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.m_MethodName == methodName); }
 		public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public class DefaultExecutionOrder : Attribute
+	{
+		public int order;
+		public DefaultExecutionOrder(int order) { this.order = order; }
+	}
 }

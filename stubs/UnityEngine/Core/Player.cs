@@ -36,6 +36,9 @@ namespace UnityEngine.Headless
 			Coroutines.RunPhase(Coroutines.Normal);
 			Runtime.RunInvokes();
 			Runtime.RunMessage(m => m.LateUpdate);
+			HeadlessGUI.BeginPass();
+			Runtime.RunMessage(m => m.OnGUI);
+			HeadlessGUI.EndPass();
 			Coroutines.RunPhase(Coroutines.EndOfFrame);
 			Runtime.ProcessDestroyQueue();
 			Scenes.ApplyPending();

@@ -46,7 +46,7 @@ namespace UnityEngine.Headless
 	internal sealed class MessageSet
 	{
 		static readonly Dictionary<Type, MessageSet> s_Sets = new Dictionary<Type, MessageSet>();
-		internal MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, FixedUpdate, OnDestroy, OnApplicationFocus, OnApplicationQuit;
+		internal MethodInfo Awake, OnEnable, OnDisable, Start, Update, LateUpdate, FixedUpdate, OnDestroy, OnApplicationFocus, OnApplicationQuit, OnGUI;
 
 		internal static MessageSet For(Type t)
 		{
@@ -57,6 +57,7 @@ namespace UnityEngine.Headless
 				Start = Messages.Find(t, "Start", 0), Update = Messages.Find(t, "Update", 0), LateUpdate = Messages.Find(t, "LateUpdate", 0),
 				FixedUpdate = Messages.Find(t, "FixedUpdate", 0), OnDestroy = Messages.Find(t, "OnDestroy", 0),
 				OnApplicationFocus = Messages.Find(t, "OnApplicationFocus", 1), OnApplicationQuit = Messages.Find(t, "OnApplicationQuit", 0),
+				OnGUI = Messages.Find(t, "OnGUI", 0),
 			};
 			return s_Sets[t] = s;
 		}
@@ -96,7 +97,10 @@ namespace UnityEngine.Headless
 			if (!mb.m_Awoken)
 			{
 				mb.m_Awoken = true;
-				s_Behaviours.Add(mb);
+				// Awake order, except that a lower DefaultExecutionOrder runs first (the EventSystem's -1000).
+				int order = Order(mb.GetType()), at = s_Behaviours.Count;
+				while (at > 0 && Order(s_Behaviours[at - 1].GetType()) > order) at--;
+				s_Behaviours.Insert(at, mb);
 				Messages.Call(mb.Msgs.Awake, mb);
 			}
 			if (mb.m_Enabled && !mb.m_OnEnableCalled && Alive(mb) && mb.m_GameObject.ActiveLive)
@@ -224,6 +228,12 @@ namespace UnityEngine.Headless
 				MethodInfo m = pick(mb.Msgs);
 				if (m != null && Alive(mb) && (!needEnabled || Runnable(mb))) Messages.Call(m, mb, args);
 			}
+		}
+
+		static int Order(Type t)
+		{
+			DefaultExecutionOrder a = (DefaultExecutionOrder)Attribute.GetCustomAttribute(t, typeof(DefaultExecutionOrder), true);
+			return a != null ? a.order : 0;
 		}
 
 		internal static void Compact() { s_Behaviours.RemoveAll(b => b.m_Destroyed); }

@@ -16,6 +16,8 @@ namespace UnityEngine.EventSystems
 
 	// Each frame the current EventSystem lets its input module turn the pointer into IPointer*/I*Drag calls.
 	// With no module on its object (or no EventSystem at all) the same processing runs on Input directly.
+	// Unity runs the event system before the other scripts (its default execution order).
+	[DefaultExecutionOrder(-1000)]
 	public class EventSystem : UIBehaviour
 	{
 		static readonly List<EventSystem> s_Systems = new List<EventSystem>();

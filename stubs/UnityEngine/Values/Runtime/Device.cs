@@ -4,13 +4,15 @@ using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
-	/// <summary>The headless screen: 1920x1080 pixels.</summary>
+	/// <summary>The headless screen: 1920x1080 pixels unless SetResolution changes it.</summary>
 	public sealed class Screen
 	{
-		public static int width => 1920;
-		public static int height => 1080;
+		public static int width { get; private set; } = 1920;
+		public static int height { get; private set; } = 1080;
 		public static float dpi => 96f;
 		public static bool fullScreen { get; set; } = true;
+
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
 	}
 
 	public class SystemInfo
