@@ -1,4 +1,4 @@
-// Headless input driver (no Unity counterpart): feeds Input and the EventSystem for the player and the tests.
+// Part of the headless engine stand-in (no Unity counterpart): the input driver that feeds Input and the EventSystem for the player and the tests.
 using System;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
