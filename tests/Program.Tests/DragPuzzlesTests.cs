@@ -62,12 +62,6 @@ namespace Program.Tests
 			host.Run(0.1f);
 		}
 
-		static string Stored(string name)
-		{
-			var data = GameController.GetAllDynamicCondition().Find(d => d.name == name);
-			return data == null ? "" : data.condition;
-		}
-
 		static Vector2 Screen(Vector2 world)
 		{
 			var p = Camera.main.WorldToScreenPoint(world);
@@ -133,8 +127,8 @@ namespace Program.Tests
 				points.Add(1.5f * new Vector2(Mathf.Sin(r), Mathf.Cos(r)));
 			}
 			Gesture(points);
-			Assert.Equal(time, Stored("cc13_1"));
-			Assert.Equal(solved, Stored("cc13.door"));
+			Assert.Equal(time, GameController.GetDynamicCondition("cc13_1"));
+			Assert.Equal(solved, GameController.GetDynamicCondition("cc13.door"));
 		}
 
 		DynamicObject Dynamic(Component c, string name)
@@ -166,8 +160,8 @@ namespace Program.Tests
 			Dynamic(wheel, "c21.digit").checkUp = Check("c21.digit", "7", "c21.box", "open");
 			Wake();
 			Drag(0, 0, 0, dy);
-			Assert.Equal(digit, Stored("c21.digit"));
-			Assert.Equal(solved, Stored("c21.box"));
+			Assert.Equal(digit, GameController.GetDynamicCondition("c21.digit"));
+			Assert.Equal(solved, GameController.GetDynamicCondition("c21.box"));
 		}
 
 		/// <summary>Slots 1..4 lie one unit apart from y = 2 down; a drag past the last slot holds it.</summary>
@@ -184,8 +178,8 @@ namespace Program.Tests
 			Dynamic(slider, "c2.slot").checkUp = Check("c2.slot", "3", "c2.lock", "open");
 			Wake();
 			Drag(0, 1.5f, 0, y);
-			Assert.Equal(slot, Stored("c2.slot"));
-			Assert.Equal(solved, Stored("c2.lock"));
+			Assert.Equal(slot, GameController.GetDynamicCondition("c2.slot"));
+			Assert.Equal(solved, GameController.GetDynamicCondition("c2.lock"));
 		}
 
 		RollObject Strip(float x, UnityAction next, UnityAction last)
@@ -213,10 +207,10 @@ namespace Program.Tests
 			Wake();
 			Drag(-2, 0, -2, 2.2f);
 			Drag(2, 0, 2, -2.2f);
-			Assert.Equal("", Stored("c22.lock"));
+			Assert.Equal("", GameController.GetDynamicCondition("c22.lock"));
 			Drag(-2, 0, -2, -1.2f);
 			Assert.Equal(new[] { 2, 0, 0, 9 }, game.numberList.ConvertAll(r => r.index));
-			Assert.Equal("open", Stored("c22.lock"));
+			Assert.Equal("open", GameController.GetDynamicCondition("c22.lock"));
 		}
 
 		/// <summary>The drum turns a digit per unit dragged on its roll input, or one per swipe of 3 units on its swipe
@@ -235,13 +229,13 @@ namespace Program.Tests
 			swipe.down.AddListener(drum.Last);
 			swipe.resetEvent.AddListener(drum.OnEnd);
 			Wake();
-			Assert.Equal("0", Stored("c15.drum"));
+			Assert.Equal("0", GameController.GetDynamicCondition("c15.drum"));
 			Drag(-2, 0, -2, 2.2f);
-			Assert.Equal("2", Stored("c15.drum"));
-			Assert.Equal("", Stored("c15.box"));
+			Assert.Equal("2", GameController.GetDynamicCondition("c15.drum"));
+			Assert.Equal("", GameController.GetDynamicCondition("c15.box"));
 			Drag(2, 0, 2, 3.5f);
-			Assert.Equal("3", Stored("c15.drum"));
-			Assert.Equal("open", Stored("c15.box"));
+			Assert.Equal("3", GameController.GetDynamicCondition("c15.drum"));
+			Assert.Equal("open", GameController.GetDynamicCondition("c15.box"));
 		}
 
 		/// <summary>A hub (node 0) at the origin and a ring of nodes 1-4 two units out (up, right, down, left); the
@@ -268,7 +262,7 @@ namespace Program.Tests
 			}
 			Wake();
 			Drag(path);
-			Assert.Equal(suitcase, Stored("c31_suitcase"));
+			Assert.Equal(suitcase, GameController.GetDynamicCondition("c31_suitcase"));
 			Assert.Equal(lines, main.lineList.Count);
 			int spawned = 0;
 			foreach (Transform child in lineGame.transform) spawned += child.gameObject.activeSelf ? 0 : 1;

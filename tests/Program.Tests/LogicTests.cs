@@ -24,12 +24,6 @@ namespace Program.Tests
 			return go.AddComponent<T>();
 		}
 
-		static string Stored(string name)
-		{
-			var data = GameController.GetAllDynamicCondition().Find(d => d.name == name);
-			return data == null ? "" : data.condition;
-		}
-
 		UnityEvent Log(string text)
 		{
 			var ev = new UnityEvent();
@@ -87,17 +81,17 @@ namespace Program.Tests
 				Assert.Equal(2, GameController.SceneDynamicObjects.Count);
 
 				HeadlessInput.Click(host.Find("LevelObject/Switch"));
-				Assert.Equal("on", Stored("logic.lamp"));
-				Assert.Equal("closed", Stored("logic.door"));
+				Assert.Equal("on", GameController.GetDynamicCondition("logic.lamp"));
+				Assert.Equal("closed", GameController.GetDynamicCondition("logic.door"));
 				host.Run(1.1f);
-				Assert.Equal("open", Stored("logic.door"));
+				Assert.Equal("open", GameController.GetDynamicCondition("logic.door"));
 				host.Run(0.5f);
 				Assert.Equal(new[] { "lamp off", "door closed", "lamp on", "door open", "creak" }, log);
 
 				// Leaving the level stores the lamp's exit condition; the door keeps "open" though its check no longer passes.
 				EgoManager.Current.GotoLevel("Logic_2");
 				host.Run(0.2f);
-				Assert.Equal("off", Stored("logic.lamp"));
+				Assert.Equal("off", GameController.GetDynamicCondition("logic.lamp"));
 				Assert.Empty(GameController.SceneDynamicObjects);
 				log.Clear();
 				EgoManager.Current.GotoLevel("Logic_1");
@@ -263,13 +257,13 @@ namespace Program.Tests
 				doorShut.dynamicDatas = new List<DynamicData> { new DynamicData { name = "logic.door", condition = "open" }, new DynamicData { name = "logic.door", condition = "shut" } };
 
 				foreach (var digit in new[] { "9", "1", "2", "3" }) list.PustDynamicCondition(digit);
-				Assert.Equal("123", Stored("logic.code"));
+				Assert.Equal("123", GameController.GetDynamicCondition("logic.code"));
 				Assert.Equal(new[] { "ex", "ex", "ex", "ex" }, log);
 				doorShut.SetOn();
 				list.PustDynamicCondition("4");
-				Assert.Equal("", Stored("logic.safe"));
+				Assert.Equal("", GameController.GetDynamicCondition("logic.safe"));
 				list.PustDynamicCondition("123");
-				Assert.Equal("done", Stored("logic.safe"));
+				Assert.Equal("done", GameController.GetDynamicCondition("logic.safe"));
 				Assert.Equal(new[] { "ex", "ex", "ex", "ex", "ex", "ex", "safe" }, log);
 
 				log.Clear();
@@ -286,7 +280,7 @@ namespace Program.Tests
 				GameController.UnlockGame("logic.game");
 				GameController.UnlockGame("logic.other");
 				Assert.Equal(new[] { "first", "second", "first" }, log);
-				Assert.Equal("done", Stored("logic.second"));
+				Assert.Equal("done", GameController.GetDynamicCondition("logic.second"));
 			}
 			finally
 			{

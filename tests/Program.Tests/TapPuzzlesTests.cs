@@ -84,12 +84,6 @@ namespace Program.Tests
 			host.Run(0.1f);
 		}
 
-		static string Stored(string name)
-		{
-			var data = GameController.GetAllDynamicCondition().Find(d => d.name == name);
-			return data == null ? "" : data.condition;
-		}
-
 		static void Click(Component target)
 		{
 			HeadlessInput.Click(target.gameObject);
@@ -110,7 +104,7 @@ namespace Program.Tests
 			Begin();
 			Click(arrow);
 			Click(arrow);
-			Assert.Equal("2", Stored("tap.arrow"));
+			Assert.Equal("2", GameController.GetDynamicCondition("tap.arrow"));
 			host.Run(1.1f);
 			Assert.Equal(360 - 2 * 360 / 11f, arrow.arrow.transform.localEulerAngles.z, 1);
 		}
@@ -125,7 +119,7 @@ namespace Program.Tests
 			for (int i = 0; i < 3; i++)
 			{
 				Click(dial);
-				log.Add(Stored("tap.round"));
+				log.Add(GameController.GetDynamicCondition("tap.round"));
 			}
 			Assert.Equal(new[] { "1", "2", "1" }, log);
 		}
@@ -147,11 +141,11 @@ namespace Program.Tests
 			Begin();
 			GameController.SetDynamicCondition("tap.brush", "not");
 			Click(plan);
-			Assert.Equal("w", Stored("tap.plan"));
+			Assert.Equal("w", GameController.GetDynamicCondition("tap.plan"));
 			Assert.Empty(animator.Calls);
 			GameController.SetDynamicCondition("tap.brush", "g");
 			Click(plan);
-			Assert.Equal("g", Stored("tap.plan"));
+			Assert.Equal("g", GameController.GetDynamicCondition("tap.plan"));
 			Assert.Equal(new object[] { Color.green, Color.black, "Play:painting" }, new object[] { effect.fg.color, effect.bg.color, animator.Calls.Single() });
 		}
 
@@ -171,20 +165,20 @@ namespace Program.Tests
 			Begin();
 			GameController.SetDynamicCondition("cc14_1_tool", "not");
 			Click(shape);
-			Assert.Equal("e", Stored("tap.fill"));
+			Assert.Equal("e", GameController.GetDynamicCondition("tap.fill"));
 
 			GameController.SetDynamicCondition("cc14_1_tool", "b");
 			Click(shape);
-			Assert.Equal("b", Stored("tap.fill"));
+			Assert.Equal("b", GameController.GetDynamicCondition("tap.fill"));
 			Assert.Equal(new object[] { Color.blue, SpriteMaskInteraction.VisibleInsideMask, "act2" },
 				new object[] { fill.maskRenderer.color, fill.maskRenderer.maskInteraction, shape.toolItem_14_1s[2].GetComponent<SkeletonAnimation>().AnimationName });
 			GameController.SetDynamicCondition("cc14_1_tool", "r");
 			host.Run(1.2f);
 			Click(shape);
-			Assert.Equal("b", Stored("tap.fill"));
+			Assert.Equal("b", GameController.GetDynamicCondition("tap.fill"));
 			host.Run(0.2f);
 			Click(shape);
-			Assert.Equal("r", Stored("tap.fill"));
+			Assert.Equal("r", GameController.GetDynamicCondition("tap.fill"));
 			Assert.Equal(Color.red, shape.GetComponent<SpriteRenderer>().color);
 		}
 
@@ -210,9 +204,9 @@ namespace Program.Tests
 			Click(light.items[3]);
 			Assert.Equal(Vector2.zero, light.items[0].Point);
 			Click(light.items[0]);
-			Assert.Equal(new object[] { "0", new Vector2(-1, 1) }, new object[] { Stored("tap.light"), light.items[6].Point });
+			Assert.Equal(new object[] { "0", new Vector2(-1, 1) }, new object[] { GameController.GetDynamicCondition("tap.light"), light.items[6].Point });
 			Click(light.items[0]);
-			Assert.Equal("1", Stored("tap.light"));
+			Assert.Equal("1", GameController.GetDynamicCondition("tap.light"));
 			host.Run(1.1f);
 			Assert.Equal(new Vector3(1.03f, 1.8f), light.items[6].transform.localPosition);
 		}
@@ -250,13 +244,13 @@ namespace Program.Tests
 			{
 				Click(p[i]);
 			}
-			Assert.Equal(new object[] { "empty", false, false, true }, new object[] { Stored("tap.boat"), p[0].isShine, p[1].isShine, p[2].isShine });
+			Assert.Equal(new object[] { "empty", false, false, true }, new object[] { GameController.GetDynamicCondition("tap.boat"), p[0].isShine, p[1].isShine, p[2].isShine });
 			Click(p[1]);
-			Assert.Equal("act_Start", Stored("tap.boat"));
+			Assert.Equal("act_Start", GameController.GetDynamicCondition("tap.boat"));
 			Click(p[2]);
 			Assert.True(p[2].isShine);
 			host.Run(5.1f);
-			Assert.Equal(new object[] { "act", true }, new object[] { Stored("tap.boat"), boat.container.Objects.Single().lineAnimation.enabled });
+			Assert.Equal(new object[] { "act", true }, new object[] { GameController.GetDynamicCondition("tap.boat"), boat.container.Objects.Single().lineAnimation.enabled });
 		}
 
 		T Piece<T>(C16_2Chromatronix board, int x, int y, C16_2PointColorType color, params C16_2PointDirection[] open) where T : C16_2LinkPoint
@@ -299,11 +293,11 @@ namespace Program.Tests
 			Begin();
 			HeadlessInput.Drag(red.gameObject, 0, -Cell);
 			HeadlessInput.Drag(red.gameObject, 0, Cell);
-			Assert.Equal(new object[] { new Vector2(1, 3), "0", 1 }, new object[] { red.point, Stored("tap.chroma"), board.lines.Objects.Count });
+			Assert.Equal(new object[] { new Vector2(1, 3), "0", 1 }, new object[] { red.point, GameController.GetDynamicCondition("tap.chroma"), board.lines.Objects.Count });
 			HeadlessInput.Drag(green.gameObject, Cell, 0);
 			host.Run(0.5f);
 			HeadlessInput.Drag(green.gameObject, Cell, 0);
-			Assert.Equal(new object[] { new Vector2(6, 0), "1" }, new object[] { green.point, Stored("tap.chroma") });
+			Assert.Equal(new object[] { new Vector2(6, 0), "1" }, new object[] { green.point, GameController.GetDynamicCondition("tap.chroma") });
 			host.Run(0.1f);
 			var drawn = board.lines.Objects[1].lineRenderer;
 			Assert.Equal(new object[] { 3, new Vector3(6, 6), Color.green.r }, new object[] { drawn.positionCount, drawn.GetPosition(1), drawn.endColor.r });
@@ -343,7 +337,7 @@ namespace Program.Tests
 				Click(shoot);
 				host.Run(2f);
 				Assert.Equal(new object[] { 16, "16", true, timer.numbersSprite[1], timer.numbers2Sprite[6] },
-					new object[] { timer.num, Stored("tap.fireworks"), achievements.Contains("achivement_sixteenYears"), timer.renderers[0].sprite, timer.renderers[1].sprite });
+					new object[] { timer.num, GameController.GetDynamicCondition("tap.fireworks"), achievements.Contains("achivement_sixteenYears"), timer.renderers[0].sprite, timer.renderers[1].sprite });
 
 				// The box's and the fireworks' animations end (their own actions in the level).
 				box.SetCondition("empty");
@@ -353,7 +347,7 @@ namespace Program.Tests
 				Click(shoot);
 				box.SetCondition("empty");
 				Click(shoot);
-				Assert.Equal(new[] { "act", "empty" }, new[] { Stored("tap.fireworks"), Stored("tap.box") });
+				Assert.Equal(new[] { "act", "empty" }, new[] { GameController.GetDynamicCondition("tap.fireworks"), GameController.GetDynamicCondition("tap.box") });
 			}
 			finally
 			{
@@ -383,7 +377,7 @@ namespace Program.Tests
 				log.Add(game.spineEvent.SkeletonAnimation.AnimationName);
 			}
 			Assert.Equal(new[] { "on_mini", "on", "on_mini", "on_mini" }, log);
-			Assert.Equal("-..", Stored("tap.morse"));
+			Assert.Equal("-..", GameController.GetDynamicCondition("tap.morse"));
 		}
 
 		/// <summary>Effect_22_1 starts its own material at startSize when shown, then follows the tween to 1.</summary>
