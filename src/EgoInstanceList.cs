@@ -55,6 +55,18 @@ public class EgoInstanceList<T> : BaseObject where T : Object
 		CreatComplete();
 	}
 
+	/// <summary>
+	/// Builds the grid when it starts, unless one was built beforehand.
+	/// </summary>
+	protected override void OnStart()
+	{
+		base.OnStart();
+		if (cells.Count == 0)
+		{
+			ReCreat();
+		}
+	}
+
 	protected virtual void ReadyCreat()
 	{
 	}

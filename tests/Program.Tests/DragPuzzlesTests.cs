@@ -348,7 +348,6 @@ namespace Program.Tests
 			ship.example = Add<InstanceExample>("Example");
 			ship.example.shipInstanceList = list;
 			Wake();
-			list.ReCreat();
 			Drag(0, -2, dropX, dropY);
 			Assert.Equal(new Vector2(x, y), (Vector2)ship.transform.position);
 			Assert.Equal("禁停区", list.GetGameObject(1, 0).textMesh.text);
