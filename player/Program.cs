@@ -50,6 +50,7 @@ public static class PlayerHost
 				Console.WriteLine("Error: " + e.Message);
 			}
 		}
+		Player.End();
 		Console.WriteLine("Player ended");
 		return 0;
 	}

@@ -125,7 +125,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         LoginScene.OnStartGameHandle -= LoginSceneOnOnStartGameHandle;
         EgoManager.On_LevelLoadedHandle -= EgoManager_On_LevelLoadedHandle;
         EgoManager.On_LevelExitHandle -= EgoManager_On_LevelExitHandle;
-        SaveData();
+        if (IsInit) SaveNow();
     }
 
     public static void SaveData()

@@ -70,13 +70,11 @@ public class OptionScene : EgoScene
     {
         Debug.Log("bgmsize:" + size);
         GameController.BGMAudioVolume = size;
-        GameController.SaveData();
     }
 
     public void SetEffectSize(float size)
     {
         GameController.EffectAudioVolume = size;
-        GameController.SaveData();
     }
 
 

@@ -17,23 +17,17 @@ namespace Program.Tests
 		}
 
 		[Fact]
-		public void NextShowsTheNextLanguageAndAVolumeOutlivesTheStart()
+		public void NextShowsTheNextLanguageWithItsTexts()
 		{
 			using (PlayerProcess player = new PlayerProcess())
 			{
-				string first = player.Run("click AgreeToggle\nclick Agree\nclick Option\ntree\nclick Next\nwait 3\ntree\nclick BGM\nwait 6\nquit\n");
+				string first = player.Run("click AgreeToggle\nclick Agree\nclick Option\ntree\nclick Next\nwait 3\ntree\n");
 				string before = first.Substring(first.IndexOf("> tree"), first.IndexOf("> click Next") - first.IndexOf("> tree"));
 				Assert.Contains("Language/Name text \"English\"", before);
 				Assert.Contains("The art team", before);
 				string after = first.Substring(first.LastIndexOf("> tree"));
 				Assert.Contains("Language/Name text \"简体中文\"", after);
 				Assert.Contains("美术团队", after);
-
-				string second = player.Run("click Option\ntree\nquit\n");
-				second = second.Substring(second.IndexOf("> tree"));
-				Assert.Contains("BGM slider 0.5", second);
-				Assert.Contains("Effect slider 0.8", second);
-				Assert.Contains("Language/Name text \"简体中文\"", second);
 			}
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json;
 using Prinebex;
 using UnityEngine;
@@ -32,21 +33,23 @@ namespace Program.Tests
 			}
 		}
 
+		/// <summary>Quitting writes what changed since the last write: the level reached, the options and an achievement.</summary>
 		[Fact]
-		public void ALevelReachedIsSavedAndBackAfterTheNextStart()
+		public void WhatChangedIsSavedWhenThePlayerQuits()
 		{
 			using (PlayerProcess player = new PlayerProcess())
 			{
-				string first = player.Run("click AgreeToggle\nclick Agree\nclick Start\nwait 3\nclick Back\nwait 6\nquit\n");
-				// Back to the menu marks the game dirty; the autosave writes it.
-				Assert.Contains("保存进度", first.Substring(first.IndexOf("> click Back")));
-				string gameData = ReadSave(Path.Combine(player.DataPath, "savedatas", "savedata.sav"))["GameData"];
-				Assert.Contains("{\"name\":\"level\",\"condition\":\"ccIntro\"}", gameData);
+				// Eleven languages from English end on Chinese; each shown for 2 s counts as seen.
+				player.Run("click AgreeToggle\nclick Agree\nclick Option\ndrag BGM -150 0\n" + string.Concat(Enumerable.Repeat("click Next\nwait 2\n", 11)) +
+					"click Back\nclick Start\nwait 1\nquit\n");
 
-				string second = player.Run("click Start\ntree\nquit\n");
+				string second = player.Run("click Option\ntree\nclick Back\nclick Achievements\ntree\nclick Back\nclick Start\ntree\n");
+				string[] trees = second.Split("> tree");
+				Assert.Contains("BGM slider 0.25", trees[1]);
+				Assert.Contains("Language/Name text \"简体中文\"", trees[1]);
+				Assert.Contains("Explain text \"用九种语言浏览游戏. \"\n  List/Content/AchivementItemUI(Clone)/Complete text \"Done\"", trees[2]);
 				// The saved level was read back: a new game now asks first.
-				Assert.Contains("Window AlertWindow", second.Substring(second.IndexOf("> tree")));
-				Assert.Single(Directory.GetFiles(Path.Combine(player.DataPath, "savedatas_backup"), "savedata_*.sav"));
+				Assert.Contains("Window AlertWindow", trees[3]);
 			}
 		}
 

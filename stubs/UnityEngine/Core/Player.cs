@@ -51,11 +51,15 @@ namespace UnityEngine.Headless
 			for (int i = 0; i < frames && !QuitRequested; i++) Step();
 		}
 
-		public static void RequestQuit()
+		// Application.Quit: the host ends the player after the current frame (End).
+		public static void RequestQuit() { QuitRequested = true; }
+
+		// The player's end, as Unity quits: OnApplicationQuit to every behaviour, then every live object is disabled and destroyed (OnDisable, OnDestroy).
+		public static void End()
 		{
-			if (QuitRequested) return;
 			QuitRequested = true;
 			Runtime.Broadcast(m => m.OnApplicationQuit, false);
+			foreach (GameObject go in RootObjects()) Runtime.DestroyNow(go);
 		}
 
 		public static void RaiseApplicationFocus(bool focus) { Runtime.Broadcast(m => m.OnApplicationFocus, true, focus); }
