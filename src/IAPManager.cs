@@ -5,28 +5,29 @@ public class IAPManager
     public static void InitIAp(string goName, string publicKey = "")
     {
         Debug.Log("InitIAp:" + goName);
-        PayAndroidGooglePlay.getInstance().Init(goName, publicKey);
+        IOSStore.Init(goName);
     }
 
     public static bool IAPEnabeld()
     {
-        return PayAndroidGooglePlay.getInstance().IsIAPSupported();
+        return IOSStore.CanMakePayments();
     }
 
     public static void RequstProducts(List<string> productIds)
     {
         Debug.Log("RequstProducts:" + string.Join(",", productIds.ToArray()));
-        PayAndroidGooglePlay.getInstance().RequstProducts(productIds);
+        IOSStore.RequestProducts(productIds);
     }
 
     public static void SendBuyProduct(string productId)
     {
         Debug.Log("SendBuyProduct:" + productId);
-        PayAndroidGooglePlay.getInstance().BuyProduct(productId);
+        IOSStore.BuyProduct(productId);
     }
 
     public static void RestoreProduct()
     {
         Debug.Log("Restore:");
+        IOSStore.Restore();
     }
 }

@@ -38,8 +38,7 @@ public class PayControll : IAPBase
     public void InitPlatformIAP()
     {
         _activeIap = Application.platform == RuntimePlatform.IPhonePlayer ? new IAPForIOS()
-            : Application.platform == RuntimePlatform.Android ? new IAPForGooglePlay()
-            : Application.isEditor ? new IAPForEditor() : (BaseIAP)null;
+            : Application.platform == RuntimePlatform.Android ? new IAPForGooglePlay() : (BaseIAP)null;
         if (_activeIap != null)
         {
             _activeIap.Init(this);

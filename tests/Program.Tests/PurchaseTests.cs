@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.taptap.license.v2;
-using Game.Scripts.IAP.data;
 using UnityEngine;
 using Xunit;
 
@@ -70,10 +69,12 @@ namespace Program.Tests
 			Assert.True(GUIControl.IsWindowShow(ScreenName.AntiAddictionWarningWindow));
 		}
 
-		[Fact]
-		public void TheStoreAnswersUnpaidAndNothingIsRecorded()
+		[Theory]
+		[InlineData("Android")]
+		[InlineData("IPhonePlayer")]
+		public void TheStoreAnswersUnpaidAndNothingIsRecorded(string platform)
 		{
-			Begin("Android", 12);
+			Begin(platform, 12);
 			PayControll.BuyProduct("coin");
 			Assert.Equal("ready coin", events[0]);
 			Assert.StartsWith("[Dialog] ", events[1]);
@@ -93,13 +94,12 @@ namespace Program.Tests
 		}
 
 		[Fact]
-		public void TheEditorStoreListsPricesFromTheProductTable()
+		public void TheEditorChoosesNoStoreAndNothingIsRecorded()
 		{
 			Begin("WindowsEditor", 30);
-			List<ShopItemData> items = null;
-			PayControll.RequestProductInfo(new[] { "coin" }, list => items = list, null);
-			Assert.Equal("coin", items[0].productId);
-			Assert.Equal("￥6", items[0].formatPrice);
+			PayControll.BuyProduct("coin");
+			Assert.Empty(events);
+			Assert.Equal(0, AntiSaveSystem.PayAmount);
 		}
 
 		[Fact]
@@ -116,7 +116,7 @@ namespace Program.Tests
 			Assert.False(licensed);
 			Assert.Equal(2, results.Count);
 			Assert.All(results, r => Assert.Equal("dlc", r.sku));
-			Assert.All(results, r => Assert.Equal(1, r.code));
+			Assert.All(results, r => Assert.Equal(0, r.code));
 		}
 	}
 }

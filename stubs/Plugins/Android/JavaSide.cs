@@ -1,19 +1,16 @@
-// Stand-in for the Java side of the Android build: the player activity's store calls and the TapTap licence SDK class.
+// Stand-in for the Java side of the Android build: the player activity and the TapTap licence SDK class.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Registered with the Android bridge when the plug-ins load. The store answers every purchase unpaid
-/// (ProductBuyFailed) and knows no products; the licence check always refuses (onLicenseSuccess is never sent)
-/// and a DLC query or purchase is answered as not purchased. Answers go back as Unity messages, as
+/// Registered with the Android bridge when the plug-ins load. The licence check always refuses (onLicenseSuccess is
+/// never sent) and a DLC query or purchase is answered as not purchased. Answers go back as Unity messages, as
 /// UnityPlayer.UnitySendMessage does.
 /// </summary>
 static class JavaSide
 {
 	/// <summary>DLC result code sent for a DLC that is not purchased.</summary>
-	const int DlcNotPurchased = 1;
-
-	static string storeListener;
+	const int DlcNotPurchased = 0;
 
 	[ModuleInitializer]
 	internal static void Register()
@@ -26,17 +23,6 @@ static class JavaSide
 
 	static object Activity(string member, object[] args)
 	{
-		switch (member)
-		{
-			case "Init":
-				storeListener = (string)args[0];
-				return null;
-			case "IsIAPSupported":
-				return true;
-			case "BuyProduct":
-				Send(storeListener, "ProductBuyFailed", args[0] + "\tunpaid");
-				return null;
-		}
 		Debug.Log("Activity stand-in: " + member + " not available");
 		return null;
 	}

@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static NetworkReachability internetReachability => EnvEnum("UNITY_INTERNET_REACHABILITY", NetworkReachability.ReachableViaLocalAreaNetwork);
 
 		public static bool isMobilePlatform { get { RuntimePlatform p = platform; return p == RuntimePlatform.Android || p == RuntimePlatform.IPhonePlayer; } }
-		public static bool isEditor { get { RuntimePlatform p = platform; return p == RuntimePlatform.WindowsEditor || p == RuntimePlatform.OSXEditor || p == RuntimePlatform.LinuxEditor; } }
 		public static bool isPlaying => true;
 		public static bool isFocused => true;
 
