@@ -1,4 +1,4 @@
-// The start: does the host's part. It loads the boot object (MainObject), runs the stand-in's player
+// The start: does the host's part. It loads the boot object (first argument, default MainObject), runs the stand-in's player
 // loop and feeds it the player's devices, one command a line on standard input:
 //   click <object>, drag <object> <dx> <dy>, tap <x> <y>, key <KeyCode>, type <InputField object> <text>,
 //   wait <seconds>, tree, quit
@@ -20,10 +20,11 @@ public static class PlayerHost
 	{
 		Console.OutputEncoding = Encoding.UTF8;
 		Player.Boot();
-		GameObject boot = Resources.Load<GameObject>("MainObject");
+		string bootName = args.Length > 0 ? args[0] : "MainObject";
+		GameObject boot = Resources.Load<GameObject>(bootName);
 		if (boot == null)
 		{
-			Console.WriteLine("Error: boot object Resources/MainObject not found");
+			Console.WriteLine("Error: boot object Resources/" + bootName + " not found");
 			return 1;
 		}
 		UnityEngine.Object.Instantiate(boot).name = boot.name;

@@ -25,4 +25,5 @@ public enum ScreenName
     AntiAddictionWarningWindow = 107,
     AntiAddictionPrivacyWindow = 108,
     AntiAddictionPrivacyDetailWindow = 109,
+    Test = 110,
 }

@@ -10,10 +10,10 @@ namespace Program.Tests
 	{
 		public readonly string DataPath = Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
 
-		public string Run(string script, Dictionary<string, string> env = null)
+		public string Run(string script, Dictionary<string, string> env = null, string boot = "MainObject")
 		{
 			string dll = Path.Combine(AppContext.BaseDirectory, "player.dll");
-			ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\"")
+			ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + boot)
 			{
 				RedirectStandardInput = true,
 				RedirectStandardOutput = true,

@@ -14,9 +14,6 @@ namespace Program.Tests
 	[Collection("Game")]
 	public class SamplesTests : IDisposable
 	{
-		// The samples have no screen names of their own in this game; they are registered under spare numbers.
-		const ScreenName SampleMenu = (ScreenName)201, SampleGame = (ScreenName)202, SampleTest = (ScreenName)203;
-		static bool registered;
 		readonly GameHost host;
 
 		public SamplesTests(GameHost host)
@@ -26,76 +23,32 @@ namespace Program.Tests
 
 		public void Dispose()
 		{
-			EgoManager.Current.mainScene = ScreenName.Menu;
-			EgoManager.Current.gameScene = ScreenName.Game;
 			LevelsTests.Restore(host);
 		}
 
-		static GUIControl.ScreenCfg Cfg(string resourceName, ScreenName name)
-		{
-			return new GUIControl.ScreenCfg { resourceName = resourceName, screenName = name };
-		}
-
 		[Fact]
-		public void SampleScreensOpenThroughGUIControl()
+		public void TheSamplesBootObjectStartsTheSampleScreens()
 		{
-			EgoManager boot = EgoManager.Current;
-			if (!registered)
+			using (PlayerProcess player = new PlayerProcess())
 			{
-				registered = true;
-				GUIControl.Init(new GUIControl.ScreenProperty
-				{
-					sceneCfgs = new[] { Cfg("ExampleMenuScene", SampleMenu), Cfg("ExampleGameScene", SampleGame) },
-					windowCfgs = new[] { Cfg("ExampleOptionWindow", ScreenName.Option), Cfg("ExampleTestWindow", SampleTest) },
-					sceneFolder = boot.sceneFolder, windowFolder = boot.windowFolder,
-					sceneLayerParent = boot.sceneLayer, windowLayerParent = boot.windowLayer
-				});
+				string first = player.Run("tree\nclick Option\nclick Music\ndrag Sound 150 0\nclick Language\nclick Done\n" +
+					"click Start\nwait 2\ntree\nclick Back\nwait 2\ntree\nclick Credit\ntree\n", null, "ExampleObject");
+				string[] trees = first.Split("> tree");
+				Assert.Contains("Scene ExampleMenuScene(Clone) (ExampleMenuScene)\n  Version text \"1.0.1\"", trees[1]);
+				Assert.Contains("当前关卡：Level1", first);
+				Assert.Contains("Scene ExampleGameScene(Clone)", trees[2]);
+				Assert.DoesNotContain("ExampleMenuScene", trees[2]);
+				Assert.Contains("Scene ExampleMenuScene(Clone)", trees[3]);
+				Assert.Contains("Scene CreditScene(Clone) (EgoScene)\n  Title text \"Credit\"", trees[4]);
+				Assert.DoesNotContain("未找到配置", first);
+
+				string second = player.Run("click Option\ntree\nclick Done\nclick Exit\ntree\n", null, "ExampleObject");
+				Assert.Contains("Window ExampleOptionWindow(Clone) (ExampleOptionWindow)\n  Music slider 0.5\n  Sound slider 0.75\n", second);
+				Assert.Contains("Language/Label text \"简体中文\"", second);
+				// Exit ends the player: the tree after it never runs.
+				Assert.Equal(second.IndexOf("> tree"), second.LastIndexOf("> tree"));
+				Assert.Contains("Player ended", second);
 			}
-			boot.mainScene = SampleMenu;
-			boot.gameScene = SampleGame;
-			GUIControl.ChangeSceneUI(SampleMenu);
-			host.Run(0.5f);
-			Assert.Equal(EgoManager.Version, host.Find("ExampleMenuScene(Clone)/Version").GetComponent<Text>().text);
-
-			HeadlessInput.Click(host.Find("ExampleMenuScene(Clone)/Option"));
-			Assert.Equal(ScreenName.Option, GUIControl.CurrentWindowName);
-			host.Find("ExampleOptionWindow(Clone)/Music").GetComponent<Slider>().value = 0.3f;
-			host.Find("ExampleOptionWindow(Clone)/Sound").GetComponent<Slider>().value = 0.6f;
-			SerializeManager.CleanCache();
-			Assert.Equal(0.3f, SerializeManager.MusicVolume);
-			Assert.Equal(0.6f, SerializeManager.SoundVolume);
-			SerializeManager.MusicVolume = SerializeManager.SoundVolume = 1f;
-			Text language = host.Find("ExampleOptionWindow(Clone)/Language/Label").GetComponent<Text>();
-			Assert.Equal("English", language.text);
-			HeadlessInput.Click(host.Find("ExampleOptionWindow(Clone)/Language"));
-			Assert.Equal(LanguageId.Chinese, UserData.CurrentLanguage);
-			Assert.Equal("简体中文", language.text);
-			HeadlessInput.Click(host.Find("ExampleOptionWindow(Clone)/Language"));
-			Assert.Equal(LanguageId.English, UserData.CurrentLanguage);
-			HeadlessInput.Click(host.Find("ExampleOptionWindow(Clone)/Done"));
-			Assert.False(GUIControl.IsWindowShow(ScreenName.Option));
-
-			GUIControl.OpenWindow(SampleTest, false, "one", "two");
-			Assert.Equal("传递参数1:one", host.Find("ExampleTestWindow(Clone)/A").GetComponent<Text>().text);
-			Assert.Equal("传递参数2:two", host.Find("ExampleTestWindow(Clone)/B").GetComponent<Text>().text);
-			HeadlessInput.Click(host.Find("ExampleTestWindow(Clone)/Close"));
-			Assert.False(GUIControl.GetWindow(SampleTest).gameObject.activeSelf);
-
-			// Credit switches the scene (no credit screen is registered) and fades in from dark.
-			HeadlessInput.Click(host.Find("ExampleMenuScene(Clone)/Credit"));
-			Assert.Equal(ScreenName.Credit, GUIControl.CurrentSceneName);
-			Assert.False(GUIControl.GetScene(SampleMenu).gameObject.activeSelf);
-			GUIControl.ChangeSceneUI(SampleMenu);
-			host.Run(0.5f);
-
-			HeadlessInput.Click(host.Find("ExampleMenuScene(Clone)/Start"));
-			host.Run(2f);
-			Assert.Equal("Level1", SceneManager.GetActiveScene().name);
-			Assert.Equal(SampleGame, GUIControl.CurrentSceneName);
-			HeadlessInput.Click(host.Find("ExampleGameScene(Clone)/Back"));
-			host.Run(2f);
-			Assert.Equal(SampleMenu, GUIControl.CurrentSceneName);
-			Assert.False(LogicModule.Instance.IsHoleShow);
 		}
 
 		[Fact]
