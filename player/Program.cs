@@ -2,6 +2,7 @@
 // loop and feeds it the player's devices, one command a line on standard input:
 //   click <object>, drag <object> <dx> <dy>, tap <x> <y>, key <KeyCode>, type <InputField object> <text>,
 //   wait <seconds>, tree, quit
+// click presses at the object's place through the raycast; on a touch platform the pointer is one finger's touch.
 // Log lines and tree output go to standard output. With no more input, the player ends.
 using System;
 using System.Collections.Generic;
@@ -87,7 +88,7 @@ public static class PlayerHost
 				Console.Write(Tree());
 				return true;
 			case "click":
-				HeadlessInput.Click(FindObject(line.Substring(line.IndexOf(' ') + 1).Trim()));
+				HeadlessInput.TapOn(FindObject(line.Substring(line.IndexOf(' ') + 1).Trim()));
 				break;
 			case "drag":
 				HeadlessInput.Drag(FindObject(parts[1]), Number(parts[2]), Number(parts[3]));
@@ -151,30 +152,45 @@ public static class PlayerHost
 		return found;
 	}
 
-	/// <summary>The active screens and windows with their texts, toggles, sliders and buttons.</summary>
+	/// <summary>
+	/// Every active object with text or a control under each canvas, layer by layer (the canvas's children): a screen or
+	/// window heads what lies in it, a layer what lies outside the screens.
+	/// </summary>
 	public static string Tree()
 	{
 		StringBuilder sb = new StringBuilder();
 		foreach (GameObject root in Player.RootObjects())
 		{
-			foreach (GameObject go in All(root))
+			foreach (GameObject canvas in All(root))
 			{
-				EgoScreen screen = go.GetComponent<EgoScreen>();
-				if (screen == null || !go.activeInHierarchy)
+				if (!canvas.activeInHierarchy || canvas.GetComponent<Canvas>() == null
+					|| (canvas.transform.parent != null && canvas.transform.parent.GetComponentInParent<Canvas>() != null))
 				{
 					continue;
 				}
-				sb.AppendLine((screen is EgoWindow ? "Window " : "Scene ") + go.name + " (" + screen.GetType().Name + ")");
-				foreach (GameObject child in All(go).Skip(1))
+				foreach (Transform layer in canvas.transform)
 				{
-					if (!child.activeInHierarchy)
+					GameObject heading = null;
+					foreach (GameObject go in All(layer.gameObject))
 					{
-						continue;
-					}
-					string path = PathOf(child.transform).Substring(PathOf(go.transform).Length + 1);
-					foreach (string item in Describe(child))
-					{
-						sb.AppendLine("  " + path + " " + item);
+						if (!go.activeInHierarchy)
+						{
+							continue;
+						}
+						EgoScreen screen = go.GetComponentInParent<EgoScreen>();
+						GameObject owner = screen != null && screen.transform.IsChildOf(layer) ? screen.gameObject : layer.gameObject;
+						List<string> items = Describe(go).ToList();
+						if (owner != heading && (items.Count > 0 || go == owner && screen != null))
+						{
+							heading = owner;
+							sb.AppendLine(screen == null || owner != screen.gameObject ? "Layer " + owner.name
+								: (screen is EgoWindow ? "Window " : "Scene ") + owner.name + " (" + screen.GetType().Name + ")");
+						}
+						string path = PathOf(go.transform).Substring(PathOf(owner.transform).Length);
+						foreach (string item in items)
+						{
+							sb.AppendLine("  " + (path.Length > 0 ? path.Substring(1) + " " : "") + item);
+						}
 					}
 				}
 			}

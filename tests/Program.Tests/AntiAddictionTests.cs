@@ -113,6 +113,7 @@ namespace Program.Tests
 				Assert.Contains("实名认证成功,生日：2014-01-01 是否成年：False", output);
 				string last = output.Substring(output.LastIndexOf("> tree"));
 				Assert.Contains("您已完成实名认证。根据国家相关规定，每日22时至次日8时无法进行游戏", last);
+				Assert.Contains("Layer AntiTimeUI(Clone)\n  Child/Content text \"已游戏0/", last);
 				// Four steps of 15 s in 70 s, saved through PlayerPrefs.
 				string prefs = File.ReadAllText(Path.Combine(player.DataPath, "PlayerPrefs.json"));
 				Assert.Contains("\"AntiAddiction_PlaySeconds\": 60", prefs);

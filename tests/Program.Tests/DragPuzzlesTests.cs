@@ -17,7 +17,6 @@ namespace Program.Tests
 		readonly GameHost host;
 		readonly List<DynamicData> saved;
 		readonly GameObject root;
-		readonly CanvasGroup passUi;
 
 		public DragPuzzlesTests(GameHost host)
 		{
@@ -27,15 +26,11 @@ namespace Program.Tests
 			host.Run(0.2f);
 			root = new GameObject("DragLevel");
 			root.SetActive(false);
-			// Whatever window is open (the privacy notice of a fresh boot) lets the pointer through to the level.
-			passUi = host.Find("MainObject/Canvas").AddComponent<CanvasGroup>();
-			passUi.blocksRaycasts = false;
 		}
 
 		public void Dispose()
 		{
 			Object.DestroyImmediate(root);
-			Object.DestroyImmediate(passUi);
 			EgoManager.Current.GotoMainScene();
 			host.Run(0.2f);
 			GameController.GetAllDynamicCondition().Clear();

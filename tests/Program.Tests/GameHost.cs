@@ -8,7 +8,7 @@ namespace Program.Tests
 {
 	/// <summary>
 	/// The game keeps much static state, so in-process tests share one boot of the stand-in: the
-	/// boot object is loaded once, logged in, and left on the Menu. Tests in this collection run one
+	/// boot object is loaded once, logged in, the privacy notice agreed to, and left on the Menu. Tests in this collection run one
 	/// after another.
 	/// </summary>
 	[CollectionDefinition("Game", DisableParallelization = true)]
@@ -26,6 +26,10 @@ namespace Program.Tests
 			Player.Boot();
 			UnityEngine.Object.Instantiate(Resources.Load<GameObject>("MainObject")).name = "MainObject";
 			Run(1f);
+			// The privacy window of a fresh boot covers the Menu: agree to it, as a new user does.
+			HeadlessInput.Click(Find("AgreeToggle"));
+			HeadlessInput.Click(Find("Agree"));
+			Run(0.5f);
 		}
 
 		/// <summary>Steps the player loop for the given game seconds (frames of 1/60 s).</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Headless;
 using UnityEngine.UI;
@@ -193,6 +194,37 @@ namespace Program.Tests
 			finally
 			{
 				GameController.SetCoin(coin);
+			}
+		}
+
+		/// <summary>On a touch platform the pointer is one finger and the game reads it through EgoTouchInput: a tap picks
+		/// the item up, and with it selected a tap on its target uses it.</summary>
+		[Fact]
+		public void OnATouchPlatformTapsPickUpAndUseAnItem()
+		{
+			ItemPickup pickup = Pickup(DialogId.item_key, 0);
+			ItemUse door = Target<ItemUse>(DialogId.item_key, 4);
+			GameController controller = UnityEngine.Object.FindObjectOfType<GameController>();
+			FieldInfo current = typeof(EgoInputManager).GetField("current", BindingFlags.NonPublic | BindingFlags.Static);
+			controller.enabled = false;
+			Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android");
+			current.SetValue(null, null);
+			controller.enabled = true;
+			try
+			{
+				HeadlessInput.TapOn(pickup.gameObject);
+				host.Run(1f);
+				Select();
+				HeadlessInput.TapOn(door.gameObject);
+				Assert.IsType<EgoTouchInput>(EgoInputManager.Current);
+				Assert.Equal(new[] { "picked item_key", "used item_key" }, log);
+			}
+			finally
+			{
+				controller.enabled = false;
+				Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+				current.SetValue(null, null);
+				controller.enabled = true;
 			}
 		}
 

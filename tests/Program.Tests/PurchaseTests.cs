@@ -40,6 +40,7 @@ namespace Program.Tests
 				UnityEngine.Object.DestroyImmediate(iap.gameObject);
 			}
 			AntiAddictionSystem.Instance.CleanAllInfo();
+			AntiSaveSystem.HasAgreePrivacy = true;
 			UnityEngine.Object.DestroyImmediate(AntiAddictionSystem.Instance.gameObject);
 			host.Run(0.1f);
 		}

@@ -20,11 +20,15 @@ namespace Program.Tests
 			using (PlayerProcess player = new PlayerProcess())
 			{
 				var chinese = new Dictionary<string, string> { { "UNITY_SYSTEM_LANGUAGE", "ChineseSimplified" } };
-				string output = player.Run("click AgreeToggle\nclick Agree\nclick NotTeenagers\nwait 3590\ntree\nwait 15\ntree\n" +
-					"click YoungWindow(Clone)/OK\nclick Teenagers\nclick NotTeenagers\nclick Option\nclick Teenagers\n", chinese);
+				// An adult registers first (the real-name window covers the Menu until then).
+				AntiService.Ensure();
+				string output = player.Run("click AgreeToggle\nclick Agree\nclick Close\ntype Name 张三\ntype IdCard 110105199001010010\nclick Confirm\nwait 1\n" +
+					"click NotTeenagers\nwait 3590\ntree\nwait 15\ntree\nclick YoungWindow(Clone)/OK\nclick Teenagers\nclick NotTeenagers\nclick Option\nclick Teenagers\n", chinese);
 				Assert.Contains("> click NotTeenagers\n> wait 3590", output);
 				int late = output.LastIndexOf("> tree");
-				Assert.DoesNotContain("YoungWindow", output.Substring(output.IndexOf("> tree"), late - output.IndexOf("> tree")));
+				string early = output.Substring(output.IndexOf("> tree"), late - output.IndexOf("> tree"));
+				Assert.DoesNotContain("YoungWindow", early);
+				Assert.Contains("Layer TopLayer\n  YoungMode(Clone)/Teenagers button", early);
 				Assert.Contains("Window YoungWindow(Clone) (YoungWindow)", output.Substring(late));
 				Assert.Contains("Time text \"1\"", output.Substring(late));
 				// OK turned teen mode off (only the off button shows); on the Options screen neither button shows.

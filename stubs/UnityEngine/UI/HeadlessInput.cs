@@ -15,15 +15,15 @@ namespace UnityEngine.Headless
 			var hit = HitOn(target);
 			if (hit == null) return;
 			PointerProcessor.s_Forced = hit;
-			try
-			{
-				Input.QueueMouseMove(hit.Value.screenPosition);
-				Input.QueueMouseButton(0, true);
-				Player.Step();
-				Input.QueueMouseButton(0, false);
-				Player.Step();
-			}
+			try { Tap(hit.Value.screenPosition.x, hit.Value.screenPosition.y); }
 			finally { PointerProcessor.s_Forced = null; }
+		}
+
+		// Press and release at target's place on the screen, through the raycast as Tap: what covers it takes the press.
+		public static void TapOn(GameObject target)
+		{
+			var hit = HitOn(target);
+			if (hit != null) Tap(hit.Value.screenPosition.x, hit.Value.screenPosition.y);
 		}
 
 		// Press on target, move by (dx, dy) screen pixels over the frames, release (begin-drag after the drag threshold, drag, end-drag).
@@ -34,20 +34,14 @@ namespace UnityEngine.Headless
 			var start = hit.Value.screenPosition;
 			if (frames < 1) frames = 1;
 			PointerProcessor.s_Forced = hit;
-			try
-			{
-				Input.QueueMouseMove(start);
-				Input.QueueMouseButton(0, true);
-				Player.Step();
-			}
+			try { PointerDown(start.x, start.y); }
 			finally { PointerProcessor.s_Forced = null; }
 			for (int i = 1; i <= frames; i++)
 			{
-				Input.QueueMouseMove(start + new Vector2(dx, dy) * ((float)i / frames));
-				Player.Step();
+				var p = start + new Vector2(dx, dy) * ((float)i / frames);
+				PointerMove(p.x, p.y);
 			}
-			Input.QueueMouseButton(0, false);
-			Player.Step();
+			PointerUp(start.x + dx, start.y + dy);
 		}
 
 		// Press and release at a screen point; the objects are found by the raycast (UI first, then 2D colliders).
@@ -57,9 +51,18 @@ namespace UnityEngine.Headless
 			PointerUp(x, y);
 		}
 
-		public static void PointerDown(float x, float y) { Input.QueueMouseMove(new Vector2(x, y)); Input.QueueMouseButton(0, true); Player.Step(); }
-		public static void PointerMove(float x, float y) { Input.QueueMouseMove(new Vector2(x, y)); Player.Step(); }
-		public static void PointerUp(float x, float y) { Input.QueueMouseMove(new Vector2(x, y)); Input.QueueMouseButton(0, false); Player.Step(); }
+		public static void PointerDown(float x, float y) { Pointer(TouchPhase.Began, x, y); }
+		public static void PointerMove(float x, float y) { Pointer(TouchPhase.Moved, x, y); }
+		public static void PointerUp(float x, float y) { Pointer(TouchPhase.Ended, x, y); }
+
+		// The pointer is the mouse, and on a touch platform (Android, iPhone) one finger's touch, from which Input simulates the mouse.
+		static void Pointer(TouchPhase phase, float x, float y)
+		{
+			if (Application.isMobilePlatform) { Touch(0, phase, x, y); return; }
+			Input.QueueMouseMove(new Vector2(x, y));
+			if (phase != TouchPhase.Moved) Input.QueueMouseButton(0, phase == TouchPhase.Began);
+			Player.Step();
+		}
 
 		// A touch of one finger at a screen point (Began, Moved, Ended ...), one frame.
 		public static void Touch(int fingerId, TouchPhase phase, float x, float y) { Input.QueueTouch(fingerId, phase, new Vector2(x, y)); Player.Step(); }

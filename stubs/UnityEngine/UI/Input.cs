@@ -116,14 +116,23 @@ namespace UnityEngine
 				{
 					if (phase != TouchPhase.Began) return true;
 					s_Touches.Add(new Touch { fingerId = fingerId, position = p, phase = TouchPhase.Began });
+					SimulateMouse(s_Touches[s_Touches.Count - 1]);
 					return true;
 				}
 				var t0 = s_Touches[i];
 				t0.deltaPosition = p - t0.position; t0.position = p;
 				t0.phase = phase == TouchPhase.Began ? TouchPhase.Moved : phase;
 				s_Touches[i] = t0;
+				SimulateMouse(t0);
 				return true;
 			});
+		}
+		// As Input.simulateMouseWithTouches (on by default): the first touch moves the mouse and holds its left button.
+		static void SimulateMouse(Touch t)
+		{
+			if (s_Touches[0].fingerId != t.fingerId) return;
+			s_MousePosition = new Vector3(t.position.x, t.position.y, 0f);
+			if (t.phase == TouchPhase.Began || t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) s_Mouse.Apply(0, t.phase == TouchPhase.Began);
 		}
 		internal static void Reset()
 		{
