@@ -178,12 +178,16 @@ public static class PlayerHost
 							continue;
 						}
 						EgoScreen screen = go.GetComponentInParent<EgoScreen>();
-						GameObject owner = screen != null && screen.transform.IsChildOf(layer) ? screen.gameObject : layer.gameObject;
+						if (screen != null && !screen.transform.IsChildOf(layer))
+						{
+							screen = null;
+						}
+						GameObject owner = screen != null ? screen.gameObject : layer.gameObject;
 						List<string> items = Describe(go).ToList();
 						if (owner != heading && (items.Count > 0 || go == owner && screen != null))
 						{
 							heading = owner;
-							sb.AppendLine(screen == null || owner != screen.gameObject ? "Layer " + owner.name
+							sb.AppendLine(screen == null ? "Layer " + owner.name
 								: (screen is EgoWindow ? "Window " : "Scene ") + owner.name + " (" + screen.GetType().Name + ")");
 						}
 						string path = PathOf(go.transform).Substring(PathOf(owner.transform).Length);

@@ -42,7 +42,8 @@ static class JavaSide
 		return null;
 	}
 
-	static void Send(string objectName, string method, string message)
+	// UnitySendMessage: the method on the named object, if it is there (the iOS store stand-in answers through it too).
+	internal static void Send(string objectName, string method, string message)
 	{
 		GameObject go = string.IsNullOrEmpty(objectName) ? null : GameObject.Find(objectName);
 		if (go != null)

@@ -28,20 +28,11 @@ public static class IOSStore
 
 	public static void BuyProduct(string productId)
 	{
-		Send("ProductBuyFailed", productId + "\tunpaid");
+		JavaSide.Send(listener, "ProductBuyFailed", productId + "\tunpaid");
 	}
 
 	public static void Restore()
 	{
-		Send("RestoreComplete", "");
-	}
-
-	static void Send(string method, string message)
-	{
-		GameObject go = string.IsNullOrEmpty(listener) ? null : GameObject.Find(listener);
-		if (go != null)
-		{
-			go.SendMessage(method, message, SendMessageOptions.DontRequireReceiver);
-		}
+		JavaSide.Send(listener, "RestoreComplete", "");
 	}
 }

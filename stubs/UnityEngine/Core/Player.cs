@@ -15,8 +15,7 @@ namespace UnityEngine.Headless
 			string env = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH");
 			Resources.SetRoot(resourcesRoot ?? (string.IsNullOrEmpty(env) ? Path.Combine(AppContext.BaseDirectory, "Resources") : env));
 			// A second boot (tests) first tears down what the previous one left, with the usual messages.
-			foreach (SceneData s in Scenes.AllWithDontDestroy())
-				foreach (GameObject go in s.roots.ToArray()) Runtime.DestroyNow(go);
+			foreach (GameObject go in RootObjects()) Runtime.DestroyNow(go);
 			Runtime.Reset();
 			Scenes.Reset();
 			Time.Reset();
