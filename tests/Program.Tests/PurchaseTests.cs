@@ -11,13 +11,14 @@ namespace Program.Tests
 	{
 		readonly GameHost host;
 		readonly List<string> events = new List<string>();
+		readonly List<string> logs = new List<string>();
 		readonly Application.LogCallback onLog;
 		PayControll iap;
 
 		public PurchaseTests(GameHost host)
 		{
 			this.host = host;
-			onLog = (message, stack, type) => { if (message.StartsWith("[Dialog]")) events.Add(message); };
+			onLog = (message, stack, type) => { logs.Add(message); if (message.StartsWith("[Dialog]")) events.Add(message); };
 			Application.logMessageReceived += onLog;
 			PayControll.On_ProductBuyReady += OnReady;
 			PayControll.On_ProductBuyFail += OnFail;
@@ -71,9 +72,9 @@ namespace Program.Tests
 		}
 
 		[Theory]
-		[InlineData("Android")]
-		[InlineData("IPhonePlayer")]
-		public void TheStoreAnswersUnpaidAndNothingIsRecorded(string platform)
+		[InlineData("Android", true)]
+		[InlineData("IPhonePlayer", false)]
+		public void TheStoreAnswersUnpaidAndNothingIsRecorded(string platform, bool googlePlay)
 		{
 			Begin(platform, 12);
 			PayControll.BuyProduct("coin");
@@ -81,6 +82,7 @@ namespace Program.Tests
 			Assert.StartsWith("[Dialog] ", events[1]);
 			Assert.Equal(new[] { "fail coin unpaid", "[Dialog] closed" }, events.GetRange(2, events.Count - 2));
 			Assert.Equal(0, AntiSaveSystem.PayAmount);
+			Assert.Equal(googlePlay, logs.Contains("GooglePlay BuyProduct：coin"));
 		}
 
 		[Fact]

@@ -1,16 +1,19 @@
-// Stand-in for the Java side of the Android build: the player activity and the TapTap licence SDK class.
+// Stand-in for the Java side of the Android build: the player activity's store calls and the TapTap licence SDK class.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
-/// Registered with the Android bridge when the plug-ins load. The licence check always refuses (onLicenseSuccess is
-/// never sent) and a DLC query or purchase is answered as not purchased. Answers go back as Unity messages, as
+/// Registered with the Android bridge when the plug-ins load. The store answers every purchase unpaid
+/// (ProductBuyFailed) and knows no products; the licence check always refuses (onLicenseSuccess is never sent)
+/// and a DLC query or purchase is answered as not purchased. Answers go back as Unity messages, as
 /// UnityPlayer.UnitySendMessage does.
 /// </summary>
 static class JavaSide
 {
 	/// <summary>DLC result code sent for a DLC that is not purchased.</summary>
 	const int DlcNotPurchased = 0;
+
+	static string storeListener;
 
 	[ModuleInitializer]
 	internal static void Register()
@@ -23,6 +26,20 @@ static class JavaSide
 
 	static object Activity(string member, object[] args)
 	{
+		switch (member)
+		{
+			case "Init":
+				storeListener = (string)args[0];
+				return null;
+			case "IsIAPSupported":
+				return true;
+			case "BuyProduct":
+				Send(storeListener, "ProductBuyFailed", args[0] + "\tunpaid");
+				return null;
+			case "RequstProduct":
+				Debug.Log("Activity store stand-in: no product info for " + args[0]);
+				return null;
+		}
 		Debug.Log("Activity stand-in: " + member + " not available");
 		return null;
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// Every purchase is answered unpaid (ProductBuyFailed), a restore completes with nothing restored and no product
 /// is known, so a product request gets no product info. Answers go back as Unity messages to the object named at
-/// Init, as UnitySendMessage does. IAPForGooglePlay is an IAPForIOS, so the Android build reaches it too.
+/// Init, as UnitySendMessage does. IAPManager calls it on every platform but Android.
 /// </summary>
 public static class IOSStore
 {
