@@ -4,37 +4,16 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Headless;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace Program.Tests
 {
-	/// <summary>Each test builds what a level would hold under an inactive root (so the fields are set before
-	/// Awake), wakes it in an empty level scene and plays the puzzle with pointer drags in world units (the
-	/// camera shows 100 px per unit around the origin). Leaving restores the stored conditions and the Menu.</summary>
+	/// <summary>Each test builds what a level would hold under the fixture's inactive root, wakes it and plays the
+	/// puzzle with pointer drags in world units (the camera shows 100 px per unit around the origin).</summary>
 	[Collection("Game")]
-	public class DragPuzzlesTests : IDisposable
+	public class DragPuzzlesTests : LevelFixture
 	{
-		readonly GameHost host;
-		readonly List<DynamicData> saved;
-		readonly GameObject root;
-
-		public DragPuzzlesTests(GameHost host)
+		public DragPuzzlesTests(GameHost host) : base(host, "DragPuzzles", "DragLevel")
 		{
-			this.host = host;
-			saved = new List<DynamicData>(GameController.GetAllDynamicCondition());
-			EgoManager.Current.GotoLevel("DragPuzzles");
-			host.Run(0.2f);
-			root = new GameObject("DragLevel");
-			root.SetActive(false);
-		}
-
-		public void Dispose()
-		{
-			Object.DestroyImmediate(root);
-			EgoManager.Current.GotoMainScene();
-			host.Run(0.2f);
-			GameController.GetAllDynamicCondition().Clear();
-			GameController.GetAllDynamicCondition().AddRange(saved);
 		}
 
 		T Add<T>(string name, float x = 0, float y = 0, GameObject parent = null) where T : Component

@@ -11,36 +11,22 @@ using Object = UnityEngine.Object;
 namespace Program.Tests
 {
 	/// <summary>
-	/// Each test builds the objects a level would hold for one puzzle under an inactive root in an empty level scene,
-	/// wakes them and plays the puzzle with pointer input; Dispose removes them and restores the stored conditions,
-	/// the scene input and the Menu.
+	/// Each test builds the objects a level would hold for one puzzle under the fixture's inactive root, wakes them
+	/// and plays the puzzle with pointer input; Dispose also restores the scene input.
 	/// </summary>
 	[Collection("Game")]
-	public class TapPuzzlesTests : IDisposable
+	public class TapPuzzlesTests : LevelFixture
 	{
-		readonly GameHost host;
-		readonly GameObject root;
-		readonly List<DynamicData> saved;
 		readonly List<string> log = new List<string>();
 
-		public TapPuzzlesTests(GameHost host)
+		public TapPuzzlesTests(GameHost host) : base(host, "TapPuzzles", "Puzzle")
 		{
-			this.host = host;
-			saved = new List<DynamicData>(GameController.GetAllDynamicCondition());
-			EgoManager.Current.GotoLevel("TapPuzzles");
-			host.Run(0.2f);
-			root = new GameObject("Puzzle");
-			root.SetActive(false);
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
-			Object.DestroyImmediate(root);
-			GameController.GetAllDynamicCondition().Clear();
-			GameController.GetAllDynamicCondition().AddRange(saved);
 			GameController.OpenSceneInput = true;
-			EgoManager.Current.GotoMainScene();
-			host.Run(0.2f);
+			base.Dispose();
 		}
 
 		T Add<T>(Component parent, string name, float x = 0, float y = 0) where T : Component
