@@ -139,6 +139,7 @@ public class AntiAddictionRegisterWindow : EgoWindow
                 AntiMessageBoard.ShowMessage("身份证错误或身份证姓名不匹配！请重新认证！", AntiMessageBoard.MessageBoardType.Error);
             }
         }
+        www.Dispose();
     }
 
 

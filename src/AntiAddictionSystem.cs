@@ -184,8 +184,9 @@ public class AntiAddictionSystem : MonoBehaviour
         string url = AntiSetting.Instance.isHolidayUrl;
         WWW www = new WWW(url);
         yield return www;
-        // Any body other than exactly "0" sets the holiday flag.
-        _isHoliday= www.text != "0";
+        // A failed request (no reply) counts as a workday; otherwise any body other than exactly
+        // "0" sets the holiday flag.
+        _isHoliday= string.IsNullOrEmpty(www.error) && www.text != "0";
         Debug.Log("今天是否是节假日：" + _isHoliday + "=====" + www.text);
         _hasRequestHoliday = true;
         // The allowance may have changed with the holiday flag, so the end is rechecked before the

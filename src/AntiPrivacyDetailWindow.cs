@@ -62,6 +62,7 @@ public class AntiPrivacyDetailWindow : EgoWindow
                 ChangeDesc("隐私私政策内容读取失败，请重试:" + www.error);
             }
         }
+        www.Dispose();
 
         //滚动到顶部
         yield return new WaitForEndOfFrame();

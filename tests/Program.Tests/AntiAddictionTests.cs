@@ -258,6 +258,20 @@ namespace Program.Tests
 		}
 
 		[Fact]
+		public void AFailedHolidayRequestKeepsTheWorkdayAllowance()
+		{
+			string url = AntiSetting.Instance.isHolidayUrl;
+			// Nothing listens there, as when the device is offline.
+			AntiSetting.Instance.isHolidayUrl = "http://127.0.0.1:1/isHoliday";
+			SetPlayer(12);
+			AntiAddictionSystem.Instance.StartSystem();
+			host.Run(1.2f);
+			AntiSetting.Instance.isHolidayUrl = url;
+			Assert.False(AntiAddictionSystem.Instance.IsHoliday);
+			Assert.Equal(AntiSetting.Instance.workdayLimitMinutes * 60, AntiAddictionSystem.Instance.AllowPlaySeconds);
+		}
+
+		[Fact]
 		public void TheTimeUiDraggedOffScreenTweensBackInside()
 		{
 			SetPlayer(12);
