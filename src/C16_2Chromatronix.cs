@@ -244,7 +244,8 @@ public class C16_2Chromatronix : DynamicObject
     }
 
     /// <summary>
-    /// Looks along each direction this point opens. A hit counts only if it is a same-coloured link
+    /// Looks along each direction this point opens and returns the first connection found, so one
+    /// list never holds partners on two sides. A hit counts only if it is a same-coloured link
     /// point facing back, or a reflector that turns the beam into such a point. Returns an empty
     /// list when nothing connects.
     /// </summary>
@@ -270,6 +271,7 @@ public class C16_2Chromatronix : DynamicObject
                     if (IsCanLinkPoint(value, otherLinkPoint, item))
                     {
                         linkPoint.Add(otherLinkPoint);
+                        return linkPoint;
                     }
 
                     break;
@@ -297,7 +299,7 @@ public class C16_2Chromatronix : DynamicObject
                     // reflector, then lock.
                     linkPoint.Add(lp);
                     linkPoint.Add(otherHorn);
-                    break;
+                    return linkPoint;
                 }
             }
         }
@@ -374,13 +376,13 @@ public class C16_2Chromatronix : DynamicObject
 
     public Vector2 GetPointByLocalPosition(Vector2 localPosition)
     {
-        // Divides by spacing, adds half a spacing, then truncates. With spacing (1, 1), a local
+        // Divides by spacing, adds half a cell, then truncates. With spacing (1, 1), a local
         // position of (2.6, 0.4) gives cell (3, 0).
         var px = localPosition.x / spacing.x;
         var py = localPosition.y / spacing.y;
 
-        var x = px + spacing.x / 2;
-        var y = py + spacing.y / 2;
+        var x = px + 0.5f;
+        var y = py + 0.5f;
 
         x = (int)x;
         y = (int)y;

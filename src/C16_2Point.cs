@@ -16,8 +16,8 @@ public class C16_2Point : BaseObject
         var px = x / spacing.x;
         var py = y / spacing.y;
 
-        x = px + spacing.x / 2;
-        y = py + spacing.y / 2;
+        x = px + 0.5f;
+        y = py + 0.5f;
 
         x = (int)x;
         y = (int)y;

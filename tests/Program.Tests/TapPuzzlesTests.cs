@@ -241,52 +241,84 @@ namespace Program.Tests
 
 		T Piece<T>(C16_2Chromatronix board, int x, int y, C16_2PointColorType color, params C16_2PointDirection[] open) where T : C16_2LinkPoint
 		{
-			var piece = Add<T>(board, typeof(T).Name + x + y, x, y);
+			var piece = Add<T>(board, typeof(T).Name + x + y, x * board.spacing.x, y * board.spacing.y);
 			piece.colorType = color;
 			piece.linkPoints = open.ToList();
 			return piece;
 		}
 
-		/// <summary>A red emitter dragged up a cell faces its lock; a green one dragged right reaches its lock through
-		/// a reflector. Moves into a piece or off the board are refused; both links drawn set condition 1.</summary>
-		[Fact]
-		public void ChromatronixLinksEveryEmitterByOneCellDrags()
+		C16_2Chromatronix Board(float spacing)
 		{
-			const C16_2PointDirection up = C16_2PointDirection.Up, left = C16_2PointDirection.Left, right = C16_2PointDirection.Right;
 			var board = Conditions(Add<C16_2Chromatronix>(null, "Board", -3, -3), "tap.chroma", "0", "1");
+			board.spacing = new Vector2(spacing, spacing);
 			var line = Add<C16_2LinkLine>(board, "Line");
 			line.gameObject.SetActive(false);
 			line.lineRenderer = line.gameObject.AddComponent<LineRenderer>();
 			board.lines = new C16_2LinkLines { prefab = line, parent = board.transform };
-			var red = Piece<C16_2ChromatronixShootPoint>(board, 1, 2, C16_2PointColorType.Red, right);
-			var green = Piece<C16_2ChromatronixShootPoint>(board, 5, 0, C16_2PointColorType.Green, up);
-			board.chromatronixShootPoints = new List<C16_2ChromatronixShootPoint> { red, green };
+			board.hornPoints = new List<C16_2HornPoint>();
+			return board;
+		}
+
+		/// <summary>Records the pieces' cells as the level's UpdatePoint does, and wakes the board.</summary>
+		void Lay(C16_2Chromatronix board)
+		{
 			foreach (var shoot in board.chromatronixShootPoints)
 			{
 				shoot.gameObject.AddComponent<BoxCollider2D>();
 				shoot.touchInput = shoot.gameObject.AddComponent<C16_2ChromatronixTouchInput>();
 			}
-			board.lockPoints = new List<C16_2LockPoint> { Piece<C16_2LockPoint>(board, 5, 3, C16_2PointColorType.Red, left), Piece<C16_2LockPoint>(board, 0, 6, C16_2PointColorType.Green, right) };
-			var mirror = Add<C16_2HornPoint>(board, "Mirror", 6, 6);
-			mirror.reflexOne = left;
-			mirror.reflexTwo = C16_2PointDirection.Donw;
-			board.hornPoints = new List<C16_2HornPoint> { mirror, Add<C16_2HornPoint>(board, "Block", 1, 1) };
 			board.pointTypes = Enumerable.Repeat(C16_2PointType.None, 49).ToList();
 			board.InitPoints(board.chromatronixShootPoints);
 			board.InitPoints(board.lockPoints);
 			board.InitPoints(board.hornPoints);
 			board.points = new List<C16_2Point>(board.chromatronixShootPoints).Concat(board.lockPoints).Concat(board.hornPoints).ToList();
 			Begin();
-			HeadlessInput.Drag(red.gameObject, 0, -Cell);
-			HeadlessInput.Drag(red.gameObject, 0, Cell);
+		}
+
+		/// <summary>A red emitter dragged up a cell faces its lock; a green one dragged right reaches its lock through
+		/// a reflector. Moves into a piece or off the board are refused; both links drawn set condition 1. Cells lie
+		/// spacing apart.</summary>
+		[Theory]
+		[InlineData(1f)]
+		[InlineData(2f)]
+		public void ChromatronixLinksEveryEmitterByOneCellDrags(float spacing)
+		{
+			const C16_2PointDirection up = C16_2PointDirection.Up, left = C16_2PointDirection.Left, right = C16_2PointDirection.Right;
+			var board = Board(spacing);
+			var red = Piece<C16_2ChromatronixShootPoint>(board, 1, 2, C16_2PointColorType.Red, right);
+			var green = Piece<C16_2ChromatronixShootPoint>(board, 5, 0, C16_2PointColorType.Green, up);
+			board.chromatronixShootPoints = new List<C16_2ChromatronixShootPoint> { red, green };
+			board.lockPoints = new List<C16_2LockPoint> { Piece<C16_2LockPoint>(board, 5, 3, C16_2PointColorType.Red, left), Piece<C16_2LockPoint>(board, 0, 6, C16_2PointColorType.Green, right) };
+			var mirror = Add<C16_2HornPoint>(board, "Mirror", 6 * spacing, 6 * spacing);
+			mirror.reflexOne = left;
+			mirror.reflexTwo = C16_2PointDirection.Donw;
+			board.hornPoints = new List<C16_2HornPoint> { mirror, Add<C16_2HornPoint>(board, "Block", spacing, spacing) };
+			Lay(board);
+			HeadlessInput.Drag(red.gameObject, 0, -Cell * spacing);
+			HeadlessInput.Drag(red.gameObject, 0, Cell * spacing);
 			Assert.Equal(new object[] { new Vector2(1, 3), "0", 1 }, new object[] { red.point, GameController.GetDynamicCondition("tap.chroma"), board.lines.Objects.Count });
-			HeadlessInput.Drag(green.gameObject, Cell, 0);
+			HeadlessInput.Drag(green.gameObject, Cell * spacing, 0);
 			host.Run(0.5f);
-			HeadlessInput.Drag(green.gameObject, Cell, 0);
+			HeadlessInput.Drag(green.gameObject, Cell * spacing, 0);
 			Assert.Equal(new object[] { new Vector2(6, 0), "1" }, new object[] { green.point, GameController.GetDynamicCondition("tap.chroma") });
 			host.Run(0.1f);
 			var drawn = board.lines.Objects[1].lineRenderer;
-			Assert.Equal(new object[] { 3, new Vector3(6, 6), Color.green.r }, new object[] { drawn.positionCount, drawn.GetPosition(1), drawn.endColor.r });
+			Assert.Equal(new object[] { 3, new Vector3(6, 6) * spacing, Color.green.r }, new object[] { drawn.positionCount, drawn.GetPosition(1), drawn.endColor.r });
+		}
+
+		/// <summary>A lock open left and up, with an emitter dragged onto each side: it links the first side only,
+		/// over the cells between.</summary>
+		[Fact]
+		public void ChromatronixLockOpenOnTwoSidesLinksOneOfThem()
+		{
+			var board = Board(1);
+			var a = Piece<C16_2ChromatronixShootPoint>(board, 1, 3, C16_2PointColorType.Red, C16_2PointDirection.Right);
+			var b = Piece<C16_2ChromatronixShootPoint>(board, 4, 5, C16_2PointColorType.Red, C16_2PointDirection.Donw);
+			board.chromatronixShootPoints = new List<C16_2ChromatronixShootPoint> { a, b };
+			board.lockPoints = new List<C16_2LockPoint> { Piece<C16_2LockPoint>(board, 5, 3, C16_2PointColorType.Red, C16_2PointDirection.Left, C16_2PointDirection.Up) };
+			Lay(board);
+			HeadlessInput.Drag(b.gameObject, Cell, 0);
+			Assert.Equal(new object[] { new Vector2(5, 5), 1, 3 }, new object[] { b.point, board.lines.Objects.Count, board.linePointDatas.Count });
 		}
 
 		static List<Sprite> Digits()
