@@ -44,6 +44,9 @@ public class Digi_21_1:TouchInput {
         // Rounds to the nearest multiple of size. With size 1 and y 2.3, y becomes 2 and index is
         // LoopIndex(0).
         var dis = moveToPosi.y % size;
+        if (dis < 0){
+            dis += size;
+        }
         if (dis < size/2f){
             moveToPosi.y -= dis;
         }else{

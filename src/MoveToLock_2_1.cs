@@ -86,10 +86,12 @@ public class MoveToLock_2_1 : TouchInput, IHitTarget
     {
         var lastY = moveToPosi.y;
         moveToPosi.y = point.y;
-        // Rounds to the nearest multiple of size. size is an int, so size / 2 truncates. For size
-        // 2 and y 3.4, the remainder 1.4 is not below 1, so y becomes 4.
+        // Rounds to the nearest multiple of size. For size 2 and y 3.4, the remainder 1.4 is not
+        // below 1, so y becomes 4; the remainder of a negative y is taken from the multiple below.
         var dis = moveToPosi.y % size;
-        if (dis < size / 2)
+        if (dis < 0)
+            dis += size;
+        if (dis < size / 2f)
             moveToPosi.y -= dis;
         else
             moveToPosi.y += size - dis;
@@ -109,8 +111,8 @@ public class MoveToLock_2_1 : TouchInput, IHitTarget
     public void SetIndex(int index)
     {
         this.index = index;
-        // Jumps without easing. Index 2 sits at -offsetPosi, and each later index is size lower.
-        moveToPosi.y = (index - 2) * -1 * size - offsetPosi;
+        // Jumps without easing. Index 3 sits at -offsetPosi, and each later index is size lower.
+        moveToPosi.y = (index - 3) * -1 * size - offsetPosi;
         digiParent.localPosition = moveToPosi;
     }
 

@@ -125,6 +125,7 @@ namespace Program.Tests
 		[Theory]
 		[InlineData(-5.3f, "7", "open")]
 		[InlineData(2.7f, "9", "")]
+		[InlineData(-0.9f, "3", "")]
 		public void DigitWheelSnapsAndStoresTheDigitWrappingRound(float dy, string digit, string solved)
 		{
 			var wheel = Box(Add<Digi_21_1>("Wheel"), 1, 6);
@@ -138,11 +139,13 @@ namespace Program.Tests
 			Assert.Equal(solved, GameController.GetDynamicCondition("c21.box"));
 		}
 
-		/// <summary>Slots 1..4 lie one unit apart from y = 2 down; a drag past the last slot holds it.</summary>
+		/// <summary>Slots 1..4 lie one unit apart from y = 2 down; a drag past the last slot holds it. A press on the
+		/// knob where SetIndex put it keeps that slot.</summary>
 		[Theory]
-		[InlineData(-0.5f, "3", "open")]
-		[InlineData(-4f, "4", "")]
-		public void SliderSnapsToSlotsAndStoresTheSlotOnRelease(float y, string slot, string solved)
+		[InlineData(-0.5f, "3", "open", 0)]
+		[InlineData(-4f, "4", "", 0)]
+		[InlineData(0f, "2", "", 2)]
+		public void SliderSnapsToSlotsAndStoresTheSlotOnRelease(float y, string slot, string solved, int set)
 		{
 			var slider = Box(Add<MoveToLock_2_1>("Slider"), 1, 6);
 			slider.size = 1;
@@ -151,7 +154,13 @@ namespace Program.Tests
 			slider.loopAudio = Loop("Moving");
 			Dynamic(slider, "c2.slot").checkUp = Check("c2.slot", "3", "c2.lock", "open");
 			Wake();
-			Drag(0, 1.5f, 0, y);
+			float from = 1.5f;
+			if (set > 0)
+			{
+				slider.SetIndex(set);
+				from = y = slider.digiParent.position.y;
+			}
+			Drag(0, from, 0, y);
 			Assert.Equal(slot, GameController.GetDynamicCondition("c2.slot"));
 			Assert.Equal(solved, GameController.GetDynamicCondition("c2.lock"));
 		}
