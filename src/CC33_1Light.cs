@@ -122,12 +122,12 @@ public class CC33_1Light : DynamicObject
 
     public List<Vector2> GetStructurePoint(List<Vector2> pointsData, int length, Vector2 currentPoint, int index = 0)
     {
-        if (index == pointsData.Count)
+        if (index == length)
         {
             return pointsData;
         }
 
         pointsData.Add(currentPoint);
-        return GetStructurePoint(pointsData, length, currentPoint, index);
+        return GetStructurePoint(pointsData, length, currentPoint, index + 1);
     }
 }

@@ -31,6 +31,8 @@ public class ItemUse_CC26_Effect : MonoBehaviour
             }
         }
 
+        if (cIndex == dynamicObjects.Count)
+            yield break;
         yield return StartCoroutine(ActIndex(cIndex));
 
         // Iterating in reverse returns the slot nearest the act slot first.

@@ -19,7 +19,7 @@ public class Redsky : MonoBehaviour
     /// </summary>
     void OnDrawGizmos()
     {
-        if (SpriteRenderer.sprite.name != gameObject.name)
+        if (SpriteRenderer.sprite != null && SpriteRenderer.sprite.name != gameObject.name)
         {
             gameObject.name = SpriteRenderer.sprite.name;
         }
