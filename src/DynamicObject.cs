@@ -40,7 +40,7 @@ public class DynamicObject : BaseObject
             return conditionIndex;
         }
         set {
-            if (conditionIndex == value)
+            if (ConditionIndex == value)
             {
                 return;
             }

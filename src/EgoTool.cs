@@ -810,10 +810,10 @@ public static class EgoTool
 	{
 		if (seed == 0)
 		{
-			seed = EgoTool.DefaultSeed;
+			return EgoTool.random.Next(min, max);
 		}
-		// Each call seeds a new System.Random, so a fixed nonzero seed always returns the same
-		// value for the same range. max is exclusive, and min greater than max throws
+		// Each seeded call makes a new System.Random, so a fixed nonzero seed always returns the
+		// same value for the same range. max is exclusive, and min greater than max throws
 		// ArgumentOutOfRangeException.
 		return new System.Random(seed).Next(min, max);
 	}
@@ -827,10 +827,13 @@ public static class EgoTool
 	{
 		if (seed == 0)
 		{
-			seed = EgoTool.DefaultSeed;
+			return min + (float)EgoTool.random.NextDouble() * (max - min);
 		}
 		return min + (float)new System.Random(seed).NextDouble() * (max - min);
 	}
+
+	// Unseeded calls draw from this one generator, seeded once from the clock.
+	private static readonly System.Random random = new System.Random(EgoTool.DefaultSeed);
 
 	public static int DefaultSeed
 	{

@@ -170,7 +170,7 @@ public class MouseModelManager : MonoBehaviour
     {
         if (INSTANCE == null)
         {
-            return Vector3.zero;
+            return defaultValue;
         }
 
         Vector3 belongFBHandle = Vector3.zero;

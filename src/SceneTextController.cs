@@ -90,6 +90,11 @@ public class SceneTextController : TouchInput
     void ReloadText()
     {
         // Index already points at the following id; the current caption shows the one before it.
+        // A level without captions has none to reload.
+        if (currentSceneText == null)
+        {
+            return;
+        }
         currentSceneText.SetDialogId(dialogIds[GameUtils.LoopIndex(Index - 1, dialogIds.Count)]);
     }
     protected override void OnDestroy()

@@ -14,6 +14,7 @@ public class SceneText_Grid : SceneText
     public float min;
     public float max;
     List<List<Text>> textMap = new List<List<Text>>();
+    List<Transform> lineItems = new List<Transform>();
     /// <summary>
     /// This override has its own backing field. EndEffect here raises it but does not clear it.
     /// </summary>
@@ -37,12 +38,20 @@ public class SceneText_Grid : SceneText
         // Each '\n'-separated line gets an activated copy of lineTextGroup holding one Text per
         // character. An empty line yields an empty row.
         string[] lineString = ConfigManager.GetDialogText(dialogId).Split('\n');
+        // A repeated call (the language reload) replaces the rows of the earlier text.
+        foreach (var lineItem in lineItems)
+        {
+            Destroy(lineItem.gameObject);
+        }
+        lineItems.Clear();
+        textMap.Clear();
         foreach (var language in lineString)
         {
             char[] charsString = language.ToCharArray();
             List<Text> textItem = new List<Text>();
             Transform item = Instantiate(lineTextGroup, transform);
             item.gameObject.SetActive(true);
+            lineItems.Add(item);
             GameUtils.SetInstancesNumber<Text>(textItem, text, charsString.Length, item);
             for (int i = 0; i < charsString.Length; i++)
             {

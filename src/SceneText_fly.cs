@@ -11,6 +11,7 @@ public class SceneText_fly : SceneText
 {
     public PathMagic pathMagic;
     List<List<Text>> textMap = new List<List<Text>>();
+    List<Transform> lineItems = new List<Transform>();
     public Transform lineTextGroup;
     public Vector2 speed;
     public float min;
@@ -25,12 +26,20 @@ public class SceneText_fly : SceneText
         }
         // Same per-line, per-character build as SceneText_Grid.
         string[] lineString = ConfigManager.GetDialogText(dialogId).Split('\n');
+        // A repeated call (the language reload) replaces the rows of the earlier text.
+        foreach (var lineItem in lineItems)
+        {
+            Destroy(lineItem.gameObject);
+        }
+        lineItems.Clear();
+        textMap.Clear();
         foreach (var language in lineString)
         {
             char[] charsString = language.ToCharArray();
             List<Text> textItem = new List<Text>();
             Transform item = Instantiate(lineTextGroup, transform);
             item.gameObject.SetActive(true);
+            lineItems.Add(item);
             GameUtils.SetInstancesNumber<Text>(textItem, text, charsString.Length, item);
             for (int i = 0; i < charsString.Length; i++)
             {

@@ -97,7 +97,7 @@ public class SpineEvent:BaseObject
         // Rewinds any track already on this animation so it plays from its first frame.
         foreach (var v in SkeletonAnimation.state.Tracks)
         {
-            if (v.Animation.Name == animationName)
+            if (v != null && v.Animation.Name == animationName)
             {
                 v.AnimationLast = v.AnimationStart = 0;
             }
@@ -112,7 +112,7 @@ public class SpineEvent:BaseObject
         SkeletonAnimation.AnimationName = name;
         foreach (var v in SkeletonAnimation.state.Tracks)
         {
-            if (v.Animation.Name == name)
+            if (v != null && v.Animation.Name == name)
             {
                 // Moving start and last to the end leaves matching tracks on their final pose.
                 v.AnimationLast = v.AnimationStart = v.AnimationEnd;

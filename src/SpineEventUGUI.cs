@@ -91,7 +91,7 @@ public class SpineEventUGUI : BaseObject
         // Rewinds any track already on this animation so it plays from its first frame.
         foreach (var v in SkeletonAnimation.AnimationState.Tracks)
         {
-            if (v.Animation.Name == animationName)
+            if (v != null && v.Animation.Name == animationName)
             {
                 v.AnimationLast = v.AnimationStart = 0;
             }
@@ -108,7 +108,7 @@ public class SpineEventUGUI : BaseObject
         SkeletonAnimation.startingAnimation  = name;
         foreach (var v in SkeletonAnimation.AnimationState.Tracks)
         {
-            if (v.Animation.Name == name)
+            if (v != null && v.Animation.Name == name)
             {
                 v.AnimationLast = v.AnimationStart = v.AnimationEnd;
             }

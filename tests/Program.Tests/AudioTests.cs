@@ -55,7 +55,8 @@ namespace Program.Tests
 			int shots = controller.EffectAudio.OneShots.Count;
 			HeadlessInput.Click(button);
 			Assert.Equal("002", controller.EffectAudio.OneShots[shots].name);
-			Assert.Equal(1f * 0.8f, controller.EffectAudio.OneShotVolumes[shots], 3);
+			// Heard at the clip's volume times the setting: the source's volume scaled by the shot's.
+			Assert.Equal(1f * 0.8f, controller.EffectAudio.volume * controller.EffectAudio.OneShotVolumes[shots], 3);
 			Object.Destroy(button);
 			BackToTheMenu(saved);
 		}

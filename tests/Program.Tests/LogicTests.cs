@@ -99,6 +99,9 @@ namespace Program.Tests
 				BuildLevel();
 				host.Run(1f);
 				Assert.Equal(new[] { "lamp off", "door open" }, log);
+				// The door was loaded open: setting it back to the first entry closes it.
+				host.Find("LevelObject/Door").GetComponent<DynamicObject>().ConditionIndex = 0;
+				Assert.Equal("closed", GameController.GetDynamicCondition("logic.door"));
 			}
 			finally
 			{

@@ -82,6 +82,11 @@ namespace Program.Tests
 			HeadlessInput.Click(host.Find("Painting/Colors/Black"));
 			HeadlessInput.Drag(host.Find("Painting/Pad/Page0"), 100, 0);
 			Assert.Equal(Color.black, pad.Texture2.GetPixel(1030, 540));
+			// Closed (saved) and opened again: a page cleared without a new stroke is saved cleared.
+			HeadlessInput.Click(host.Find("Painting/Close"));
+			host.Run(0.5f);
+			HeadlessInput.Click(host.Find("MenuList/PaintingButton"));
+			host.Run(0.5f);
 
 			foreach (string answer in new[] { "Cancel", "OK" })
 			{
@@ -99,6 +104,7 @@ namespace Program.Tests
 			Assert.True(GameController.OpenSceneInput);
 			Assert.False(pad.gameObject.activeInHierarchy);
 			Assert.Equal(0f, GameUI.This.efList[0].size);
+			Assert.Equal(Color.clear, Pixel(PhotographWindow.RootURL + "Image_0.png", 1030, 540));
 		}
 
 		[Theory]

@@ -149,6 +149,10 @@ namespace Program.Tests
 			Assert.Equal(5, EgoTool.RemoveFromLayerMask(7, 1));
 			Assert.Equal(5, EgoTool.RemoveFromLayerMask(5, 1));
 			UnityEngine.Object.Destroy(ui);
+			// Unseeded draws in a row differ; a seed repeats its draw.
+			Assert.InRange(Enumerable.Range(0, 1000).Select(i => EgoTool.RandomRange(0, 1000000)).Distinct().Count(), 990, 1000);
+			Assert.InRange(Enumerable.Range(0, 1000).Select(i => EgoTool.RandomRange(0f, 1f)).Distinct().Count(), 990, 1000);
+			Assert.Equal(EgoTool.RandomRange(0, 1000000, 7), EgoTool.RandomRange(0, 1000000, 7));
 		}
 
 		[Serializable]

@@ -52,6 +52,8 @@ namespace Program.Tests
 			s.CompleteEvent.AddListener(() => completes++);
 			host.Run(0.1f);
 
+			// A higher track in use leaves the slots below it empty.
+			s.SkeletonAnimation.AnimationState.SetAnimation(2, "blink", false);
 			s.Play("act");
 			host.Run(2.5f);
 			Assert.Equal(1, completes);
@@ -101,6 +103,7 @@ namespace Program.Tests
 			spineCustom.spineEventDatas[0].Event.AddListener(() => custom++);
 			host.Run(0.1f);
 
+			graphic.AnimationState.SetAnimation(2, "blink", false);
 			lid.Play("act_close");
 			lid.AddCustomEvent(heard.Add);
 			Fire(graphic.AnimationState, "open");
@@ -360,6 +363,11 @@ namespace Program.Tests
 		[Fact]
 		public void CaptionsOfTheLevelAdvanceOnTapsAndFollowTheLanguage()
 		{
+			// A level without captions shows none, and a language change has none to reload.
+			EgoManager.Current.CurrentLevel = "cc2";
+			GameObject none = new GameObject("NoCaptions");
+			none.AddComponent<SceneTextController>().dialogIds = new List<DialogId>();
+			host.Run(0.1f);
 			EgoManager.Current.CurrentLevel = "cc1";
 			GameObject go = new GameObject("Captions");
 			go.SetActive(false);
@@ -397,6 +405,33 @@ namespace Program.Tests
 			Assert.Equal(first, Shown(go));
 
 			EgoManager.Current.CurrentLevel = "";
+			Object.Destroy(go);
+			Object.Destroy(none);
+			host.Run(0.1f);
+		}
+
+		[Theory]
+		[InlineData(typeof(SceneText_Grid))]
+		[InlineData(typeof(SceneText_fly))]
+		public void ACaptionOfCharactersSetAgainShowsOnlyTheNewText(System.Type type)
+		{
+			GameObject go = new GameObject("Caption");
+			go.SetActive(false);
+			SceneText caption = (SceneText)go.AddComponent(type);
+			GameObject row = new GameObject("Row"), letter = new GameObject("Letter");
+			row.SetActive(false);
+			letter.SetActive(false);
+			row.transform.SetParent(go.transform);
+			letter.transform.SetParent(go.transform);
+			caption.text = letter.AddComponent<Text>();
+			caption.startMaterial = new Material((Shader)null);
+			type.GetField("lineTextGroup").SetValue(caption, row.transform);
+			go.SetActive(true);
+			caption.SetDialogId(DialogId.caption_1_1);
+			caption.SetDialogId(DialogId.caption_1_2);
+			host.Run(0.1f);
+			string shown = string.Concat(System.Array.ConvertAll(go.GetComponentsInChildren<Text>(), t => t.text));
+			Assert.Equal(ConfigManager.GetDialogText(DialogId.caption_1_2).Replace("\n", ""), shown);
 			Object.Destroy(go);
 			host.Run(0.1f);
 		}
