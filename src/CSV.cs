@@ -11,8 +11,8 @@ public class CSV
 {
     private string content;
     private string assetName;
-    private Dictionary<string, Dictionary<string, string>> csvDatas;
-    private List<Dictionary<string, string>> csvLineDatas;
+    private Dictionary<string, Dictionary<string, string>> csvDatas = new Dictionary<string, Dictionary<string, string>>();
+    private List<Dictionary<string, string>> csvLineDatas = new List<Dictionary<string, string>>();
     private string[] headers;
     private string[] comments;
 
@@ -48,7 +48,7 @@ public class CSV
         // bytes, so it is found and stripped here.
         var buffer = Encoding.UTF8.GetBytes(asset);
         var head = new byte[] { 0xEF, 0xBB, 0xBF };
-        // With fewer than three bytes, an error is logged and no tables are built.
+        // With fewer than three bytes, an error is logged and the tables stay empty.
         if (buffer.Length < 3)
         {
             Debug.LogError("【CSV信息】表结构错误:" + assetName);
@@ -65,8 +65,8 @@ public class CSV
             Debug.Log(string.Format("【CSV信息】文件{0}含有BOM文件头，已自动去除！", assetName));
         }
         List<string[]> lines = ParseCSV(asset);
-        headers = lines[0];                 //第1行为表头
-        // With fewer than two columns, an error is logged and no row tables are built.
+        headers = lines.Count > 0 ? lines[0] : new string[0];                 //第1行为表头
+        // With no rows or fewer than two columns, an error is logged and the row tables stay empty.
         if (headers.Length < 2)             //至少定义ID和DES
         {
             Debug.LogError(string.Format("【CSV错误】{0}不是正确的csv文件！CSV文件必须包含至少两列！", assetName));

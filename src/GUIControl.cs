@@ -417,7 +417,7 @@ public class GUIControl
 
 		EgoWindow window = GetWindow(name);
 		ChangeUI(window, show, extraParam, arg);
-		if (show)
+		if (show && window != null)
 		{
 			EgoWindow egoWindow = window as EgoWindow;
 			// Brings the window to the front even when it was already open.

@@ -125,6 +125,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         LoginScene.OnStartGameHandle -= LoginSceneOnOnStartGameHandle;
         EgoManager.On_LevelLoadedHandle -= EgoManager_On_LevelLoadedHandle;
         EgoManager.On_LevelExitHandle -= EgoManager_On_LevelExitHandle;
+        EgoManager.On_LevelLoadedHandle -= On_LevelLoadedHandle;
         if (IsInit) SaveNow();
     }
 
@@ -294,15 +295,15 @@ public class GameController : EgoModule, IAchivementController, IAudioController
     }
 
     /// <summary>
-    /// photoLen counts the shot being taken. With 7 of 10 already saved it shows "(8/10)", and with
-    /// 9 of 10 it reaches 10 and unlocks the achievement. The progress hint appears only if the
-    /// current level has no photo yet.
+    /// photoLen counts the shot being taken, unless it retakes the current level's photo. With 7 of
+    /// 10 already saved it shows "(8/10)", and with 9 of 10 it reaches 10 and unlocks the
+    /// achievement. The progress hint appears only if the current level has no photo yet.
     /// </summary>
     public static void ShowHead()
     {
         string currentLevel = GetLevel();
         var photoed = GetPhotoed();
-        var photoLen = photoed.Count + 1;
+        var photoLen = photoed.Count + (photoed.Contains(currentLevel) ? 0 : 1);
         if (photoLen >= GetMaxPhotoNumber() || GetPhotoNumber() == GetMaxPhotoNumber())
         {
             UnLockAchievement(DialogId.achivement_photo);
@@ -559,8 +560,8 @@ public class GameController : EgoModule, IAchivementController, IAudioController
             return;
         }
         // The level is the per-clip volume times the global effect volume, for example 0.5 × 0.8 =
-        // 0.4.
-        This.EffectAudio.PlayOneShot(audioClip,audioData.volume*EffectAudioVolume);
+        // 0.4: the source's volume holds the global one, and PlayOneShot scales it by the clip's.
+        This.EffectAudio.PlayOneShot(audioClip,audioData.volume);
     }
 
     public static AudioClip GetAudioClip(string audioName)

@@ -92,6 +92,7 @@ public class GraphicLine : BaseObject, IDragHandler, IPointerDownHandler, IPoint
 				// A saved page is rescaled to the current screen, so a file from another
 				// resolution still fills the pad.
 				ReScaleTexture(texture);
+				Destroy(rawImages[i].texture);
 				rawImages[i].texture = texture;
 			}
 		}
@@ -190,9 +191,10 @@ public class GraphicLine : BaseObject, IDragHandler, IPointerDownHandler, IPoint
 	}
 	public void DeleteAll() {
 		AlertWindow.Show(ConfigManager.GetDialogText(DialogId.DeleteGraphicLine), () => {
-			// The cleared page is not marked dirty, so the saved file is rewritten only if the
-			// page is also drawn on.
+			// The cleared page is marked dirty, so its saved file is rewritten cleared.
+			Destroy(GetCurrentImage().texture);
 			GetCurrentImage().texture = GetNotTexture();
+			SetDirty(index, true);
 		});
 	}
 

@@ -14,6 +14,7 @@ public class SpineBlendRandom : SpineEffectBase
     public float interval = 1;
 
     public float probability = .5f;
+    private float nextRoll;
     protected override void Start()
     {
         base.Start();
@@ -22,11 +23,11 @@ public class SpineBlendRandom : SpineEffectBase
 
     void Update()
     {
-        // interval is reused as a timestamp. A roll at t=2.01 sets it to 3.01, so the next roll
-        // waits until after 4.01, about every 2 s.
-        if (interval + 1 < Time.time)
+        // A roll comes every interval seconds: with interval 1, a roll at t=2.01 waits until
+        // after 3.01 for the next.
+        if (nextRoll < Time.time)
         {
-            interval = Time.time + 1;
+            nextRoll = Time.time + interval;
             // probability 0.5 fires about half the rolls. 0 never fires, and 1 always does.
             if (probability > Random.value)
             {
