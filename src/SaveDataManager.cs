@@ -23,8 +23,9 @@ public class SaveDataManager
         {
             if (m_defalut == null)
             {
-                // Created lazily on first read.
+                // Created lazily on first read, and registered with defaultEvent as the setter does.
                 m_defalut = new SaveDataForPlayerPres("", null);
+                defaultEvent.Internal_Register(m_defalut);
             }
             return m_defalut;
         }
@@ -87,6 +88,7 @@ public class SaveDataManager
                 if (m_icloud != null)
                 {
                     m_icloud.Dispose();
+                    m_icloud = null;
                 }
 
                 return Default;

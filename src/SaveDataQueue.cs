@@ -10,6 +10,7 @@ public class SaveDataQueue
     public delegate void ErrorHandle(string reason);
 
     private bool _isBusy = false;
+    private int _run = 0;
     private SuccessHandle _successHandle;
     private ErrorHandle _failHandle;
 
@@ -47,6 +48,8 @@ public class SaveDataQueue
     {
         if (_isBusy)
         {
+            // The load still in flight then reaches neither these handlers nor a later run.
+            _run++;
             Stop();
         }
     }
@@ -60,7 +63,12 @@ public class SaveDataQueue
             // calls Next takes the following item.
             _cacheDatas.RemoveAt(0);
 
-            saveData.LoadData(LoadSuccess, LoadFail);
+            int run = _run;
+            saveData.LoadData(delegate (string slotname) {
+                if (run == _run) LoadSuccess(slotname);
+            }, delegate (string slotname, string reason) {
+                if (run == _run) LoadFail(slotname, reason);
+            });
         }
         else
         {

@@ -247,13 +247,22 @@ namespace Prinebex
         /// <summary>
         /// Slot callbacks stay stored until replaced. They fire only from SaveSuccess or SaveFail
         /// with a non-empty slot name. A module without slot support logs and returns with no
-        /// callback.
+        /// callback. While a load or save runs, the new save is refused through its own fail
+        /// handler and the stored callbacks stay for the running one.
         /// </summary>
         public void SaveSlot(string slotName, SlotSaveParam saveParam, SuccessHandle successHandle, ErrorHandle failHandle)
         {
             if (!IsSupportSlot())
             {
                 Debug.LogError("该存档模块不支持槽!");
+                return;
+            }
+            if (IsBusy)
+            {
+                if (failHandle != null)
+                {
+                    failHandle(slotName, "存档正忙");
+                }
                 return;
             }
             _slotSaveSuccessHandle = successHandle;
@@ -339,18 +348,19 @@ namespace Prinebex
         }
 
         /// <summary>
-        /// The caller's fail handler runs before both handlers are cleared. HasDataPrepared keeps
-        /// its earlier value.
+        /// Both handlers are cleared before the caller's fail handler runs, so a handler that starts
+        /// another load keeps its new handlers. HasDataPrepared keeps its earlier value.
         /// </summary>
         protected void LoadDataFail(string reason, string slotName = null)
         {
             _isLoading = false;
-            if (_failHandle != null)
-            {
-                _failHandle(slotName, reason);
-            }
+            ErrorHandle failHandle = _failHandle;
             _successHandle = null;
             _failHandle = null;
+            if (failHandle != null)
+            {
+                failHandle(slotName, reason);
+            }
             if (OnLoadErrorHandle != null)
             {
                 OnLoadErrorHandle(slotName, reason);

@@ -143,6 +143,11 @@ namespace Prinebex
             {
                 File.Delete(filePath);
             }
+            var capturePath = GetCapturePath(slotName);
+            if (File.Exists(capturePath))
+            {
+                File.Delete(capturePath);
+            }
 
             DeleteSuccess(slotName);
         }
@@ -181,7 +186,7 @@ namespace Prinebex
                 return null;
             }
 
-            FileStream fileStream = new FileStream(path, FileMode.Open);
+            using FileStream fileStream = new FileStream(path, FileMode.Open);
             byte[] bytes = new byte[fileStream.Length];
             fileStream.Read(bytes, 0, bytes.Length);
             fileStream.Close();
@@ -190,20 +195,21 @@ namespace Prinebex
         }
 
         /// <summary>
-        /// Write errors are logged and not rethrown, so callers never see an exception from here.
+        /// Write errors are logged and rethrown, so OnSaveDataHandle reports them as SaveFail.
         /// </summary>
         void WriteFile(string path, byte[] bytes, FileMode fileMode)
         {
             try
             {
                 // With FileMode.Create an existing file is truncated before writing.
-                FileStream fileStream = new FileStream(path, fileMode);
+                using FileStream fileStream = new FileStream(path, fileMode);
                 fileStream.Write(bytes, 0, bytes.Length);
                 fileStream.Close();
             }
             catch (Exception e)
             {
                 Debug.LogError("文件写入失败" + path + ":" + e.Message);
+                throw;
             }
         }
 
@@ -282,8 +288,8 @@ namespace Prinebex
         string GetCapturePath(string slotName)
         {
             // CaptureFolder already ends with "/". Slot "2" gives
-            // savePath/savedatas/capture/2.png.
-            return CaptureFolder + slotName + ".png";
+            // savePath/savedatas/capture/2.png, and savePath/savedatas/capture/u1_2.png for user "u1".
+            return CaptureFolder + (string.IsNullOrEmpty(UserId) ? "" : UserId + "_") + slotName + ".png";
         }
 
         string CaptureFolder
@@ -299,9 +305,9 @@ namespace Prinebex
             get
             {
                 DateTime date = DateTime.Now;
-                // The backup name has minute resolution and no zero padding. A second backup in
+                // The backup name has minute resolution, zero-padded. A second backup in
                 // the same minute replaces the first, because the copy overwrites.
-                string dateString = date.Year + "" + date.Month + "" + date.Day + "" + date.Hour + "" + date.Minute;
+                string dateString = date.ToString("yyyyMMddHHmm", System.Globalization.CultureInfo.InvariantCulture);
                 return BackupFolderPath + "/" + FileName + "_" + dateString + ".sav";
             }
         }

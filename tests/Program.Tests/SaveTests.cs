@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
 using Prinebex;
 using UnityEngine;
@@ -59,6 +60,8 @@ namespace Program.Tests
 			int saves = 0;
 			SaveEventDispatcher.SuccessHandle count = () => saves++;
 			SaveDataManager.defaultEvent.OnSaveSuccessHandle += count;
+			FieldInfo field = typeof(SaveDataManager).GetField("m_defalut", BindingFlags.NonPublic | BindingFlags.Static);
+			BaseSaveData kept = SaveDataManager.Default;
 			try
 			{
 				GameController.SaveData();
@@ -74,10 +77,21 @@ namespace Program.Tests
 				Assert.Equal(2, saves);
 				GameController.SaveNow();
 				Assert.Equal(3, saves);
+
+				// A store made on first read (no login flow assigned one, as on PS4) reports there too.
+				field.SetValue(null, null);
+				GameController.SaveNow();
+				Assert.Equal(4, saves);
 			}
 			finally
 			{
 				SaveDataManager.defaultEvent.OnSaveSuccessHandle -= count;
+				if (field.GetValue(null) != kept)
+				{
+					SaveDataManager.Default.Dispose();
+					field.SetValue(null, kept);
+					SaveDataManager.defaultEvent.Internal_Register(kept);
+				}
 			}
 		}
 
@@ -164,7 +178,78 @@ namespace Program.Tests
 			Assert.Equal("s1", failedSlot);
 			Assert.False(string.IsNullOrEmpty(failedReason));
 			Assert.False(next.IsSaving);
+
+			// So does a save file that another program holds open.
+			string saveFailed = null;
+			next.OnSaveErrorHandle += (slot, reason) => saveFailed = reason;
+			using (new FileStream(Path.Combine(dir, "savedatas", "other.sav"), FileMode.Open, FileAccess.Read, FileShare.None))
+			{
+				next.SaveDataNow();
+			}
+			Assert.False(string.IsNullOrEmpty(saveFailed));
 			corrupt.Dispose();
+			next.Dispose();
+		}
+
+		/// <summary>A file store whose loads and saves end only when Finish is called, as on a slow device.</summary>
+		class LaterStore : SaveDataForFile
+		{
+			public Action Finish;
+
+			public LaterStore(string dir, string fileName) : base("", dir, fileName)
+			{
+			}
+
+			protected override void OnLoadDataHandle(string slotName)
+			{
+				Finish = () => base.OnLoadDataHandle(slotName);
+			}
+
+			protected override void OnSaveDataHandle(string slotName, SlotSaveParam saveParam)
+			{
+				Finish = () => base.OnSaveDataHandle(slotName, saveParam);
+			}
+		}
+
+		[Fact]
+		public void AStoreThatAnswersLaterReportsEachResultToItsOwnCaller()
+		{
+			string dir = NewDir();
+			Directory.CreateDirectory(Path.Combine(dir, "savedatas"));
+			File.WriteAllBytes(Path.Combine(dir, "savedatas", "main.sav"), new byte[] { 5, (byte)'a' });
+			LaterStore store = new LaterStore(dir, "main");
+			// The fail handler of a broken load retries once the file is gone.
+			List<string> results = new List<string>();
+			store.LoadData(slot => results.Add("first"), (slot, reason) =>
+			{
+				File.Delete(Path.Combine(dir, "savedatas", "main.sav"));
+				store.LoadData(s => results.Add("retry"), (s, r) => results.Add("retry failed"));
+			});
+			store.Finish();
+			store.Finish();
+			Assert.Equal(new[] { "retry" }, results);
+			store.Finish();
+
+			// A second slot save while the first is written is refused; the first hears its own result.
+			store.SaveSlot("a", null, slot => results.Add("saved " + slot), (slot, reason) => results.Add("failed " + slot));
+			store.SaveSlot("b", null, slot => results.Add("saved " + slot), (slot, reason) => results.Add("failed " + slot));
+			store.Finish();
+			Assert.Equal(new[] { "retry", "failed b", "saved a" }, results);
+
+			// A load left in flight by Destroy reaches neither that run nor a later one.
+			LaterStore left = new LaterStore(dir, "left"), next = new LaterStore(dir, "next");
+			SaveDataQueue queue = new SaveDataQueue();
+			queue.Add(left);
+			queue.StartLoad(() => results.Add("destroyed run"), reason => results.Add(reason));
+			queue.Destroy();
+			queue.Add(next);
+			queue.StartLoad(() => results.Add("later run"), reason => results.Add(reason));
+			left.Finish();
+			Assert.Equal(3, results.Count);
+			next.Finish();
+			Assert.Equal("later run", results[3]);
+			store.Dispose();
+			left.Dispose();
 			next.Dispose();
 		}
 
