@@ -228,6 +228,7 @@ namespace Program.Tests
 			store.Finish();
 			store.Finish();
 			Assert.Equal(new[] { "retry" }, results);
+			// The save that follows every load.
 			store.Finish();
 
 			// A second slot save while the first is written is refused; the first hears its own result.
