@@ -39,11 +39,7 @@ public class SceneText_Grid : SceneText
         // character. An empty line yields an empty row.
         string[] lineString = ConfigManager.GetDialogText(dialogId).Split('\n');
         // A repeated call (the language reload) replaces the rows of the earlier text.
-        foreach (var lineItem in lineItems)
-        {
-            Destroy(lineItem.gameObject);
-        }
-        lineItems.Clear();
+        GameUtils.SetInstancesNumber<Transform>(lineItems, lineTextGroup, 0, transform);
         textMap.Clear();
         foreach (var language in lineString)
         {
