@@ -342,8 +342,7 @@ public class C16_2Chromatronix : DynamicObject
     /// </summary>
     private C16_2Point GetPoint(C16_2PointDirection item, Vector2 valuePoint)
     {
-        var nextPoint = valuePoint;
-        nextPoint = AddPointByDirection(item, nextPoint);
+        var nextPoint = AddPointByDirection(item, valuePoint);
         if (nextPoint.x >= 0 && nextPoint.x < 7 && nextPoint.y >= 0 && nextPoint.y < 7)
         {
             var otherPoint = GetPointObjectByPoint(nextPoint);

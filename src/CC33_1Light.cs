@@ -36,7 +36,6 @@ public class CC33_1Light : DynamicObject
     public void UpdateAllItemPosition()
     {
         items.Clear();
-        var posData = new List<Vector2>();
         var _items = GetComponentsInChildren<CC33_1LightItem>();
         for (int i = 0; i < _items.Length; i++)
         {

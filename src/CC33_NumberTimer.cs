@@ -145,10 +145,8 @@ public class CC33_NumberTimer : DynamicObject
     /// </summary>
     void Runing()
     {
-        // This local shadows the field. SetNumber is what updates the field.
-        var num = this.num - 1;
-        SetNumber(num);
-        if (this.num == 0)
+        SetNumber(num - 1);
+        if (num == 0)
         {
             OnTimerEnd();
             return;

@@ -27,7 +27,7 @@ public class ClockDragControl : EgoDragAround
         // The angle is negated and mapped to 0–360. At 6° per minute, 90° gives minute 15.
         angle = EgoTool.RotationBetween360(-angle);
         int hour = cacheHour + count;
-        int minutes = (int)(angle / 6);
+        int minutes = (int)(angle / minutesToDegrees);
         UpdateClock(hour, minutes);
         clock.CheckUnlock(CurrentHour, CurrentMinutes);
     }

@@ -39,8 +39,8 @@ public class Digi_21_1:TouchInput {
         GameController.PlayEffectAudio("056");
     }
 
-    protected override void OnDragEnd (Vector2 vector3) {
-        base.OnDragEnd (vector3);
+    protected override void OnDragEnd (Vector2 point) {
+        base.OnDragEnd (point);
         // Rounds to the nearest multiple of size. With size 1 and y 2.3, y becomes 2 and index is
         // LoopIndex(0).
         var dis = moveToPosi.y % size;

@@ -18,8 +18,7 @@ public class FillEffect_14_1 : MonoBehaviour {
         maskRenderer.sprite = spriteRenderer.sprite;
 
         box = GetComponent<BoxCollider2D>();
-        Vector2 _size = box.size;
-        size = _size.magnitude * 5;
+        size = box.size.magnitude * 5;
     }
     internal void PlayEffect(Color color1, Color color2)
     {

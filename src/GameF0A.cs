@@ -34,8 +34,7 @@ public class DragAreaF0A : EgoDragArea
         // A press also tries to add a cell, so a single tap can extend the path, not only a drag.
         if (IsLeftMouse(eventData))
         {
-            Vector2 pos = eventData.position;
-            game.OnPress(GetWorldPos(pos));
+            game.OnPress(GetWorldPos(eventData.position));
         }
     }
 
@@ -107,8 +106,7 @@ public class GameF0A : BaseObject
     [ContextMenu("UpdateCfg")]
     public void UpdateCfg()
     {
-        Cfg cfg = cfgs[gameIndex];
-        UpdateCfg(cfg);
+        UpdateCfg(cfgs[gameIndex]);
     }
 
     public void OnPress(Vector3 pos)

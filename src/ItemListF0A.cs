@@ -66,7 +66,7 @@ public class ItemListF0A : EgoInstanceList<StateF0A>
 
     public StateF0A GetSelctItem(EgoPoint2 index)
     {
-        return GetGameObject((int)index.x, (int)index.y);
+        return GetGameObject(index.x, index.y);
     }
 
     public StateF0A GetSelctItem(int x, int y)

@@ -65,7 +65,7 @@ public class Main_C31_1 : MonoBehaviour
     {
         // The segment starts at the earlier node and faces the later one.
         var line = Instantiate(line_31_1Prefab, transform);
-        line.transform.position = arg1.transform.transform.position;
+        line.transform.position = arg1.transform.position;
         line.LookAt(arg2.transform);
         lineList.Add(line);
     }
