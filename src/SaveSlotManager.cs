@@ -42,7 +42,7 @@ public static class SaveSlotManager
     /// <summary>
     /// 初始化存档槽管理器
     /// </summary>
-    public static void Init(BaseSaveData slotDescriptionData)
+    public static void Init(BaseSaveData slotDescriptionFile)
     {
         // Re-initialising disposes the previous description file before replacing it. Passing null
         // makes IsEnable report false.
@@ -50,7 +50,7 @@ public static class SaveSlotManager
         {
             _slotDescriptionFile.Dispose();
         }
-        _slotDescriptionFile = slotDescriptionData;
+        _slotDescriptionFile = slotDescriptionFile;
         if (_slotDescriptionFile != null)
         {
             _slotDescriptionData = new SlotDescriptionData();

@@ -39,20 +39,20 @@ public class SlotDescriptionData : SubSaveData {
         }
     }
 
-    public void SaveSlotParam(string slotName, string slotParamData) {
+    public void SaveSlotParam(string slotName, string info) {
         // Null or empty descriptions are ignored, so such a slot gets no entry and HasSlotParam
         // stays false for it.
-        if (string.IsNullOrEmpty(slotParamData)) return;
+        if (string.IsNullOrEmpty(info)) return;
         if (_slotDatas == null)
         {
             _slotDatas = new Dictionary<string, string>();
         }
         if (_slotDatas.ContainsKey(slotName))
         {
-            _slotDatas[slotName] = slotParamData;
+            _slotDatas[slotName] = info;
         }
         else {
-            _slotDatas.Add(slotName, slotParamData);
+            _slotDatas.Add(slotName, info);
         }
         // Refreshes the icon cache from the owner, then writes the whole file immediately.
         ReloadSlotParam(slotName);

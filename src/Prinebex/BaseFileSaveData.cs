@@ -109,8 +109,7 @@ namespace Prinebex
 
         public void LoadSaveData(byte[] jsonBytes, string slotName = null)
         {
-            var json = BytesToString(jsonBytes);
-            LoadSaveData(json, slotName);
+            LoadSaveData(BytesToString(jsonBytes), slotName);
         }
 
         public void LoadSaveData(string json, string slotName = null)
@@ -153,8 +152,7 @@ namespace Prinebex
         {
             get
             {
-                var json = JsonData;
-                return StringToBytes(json);
+                return StringToBytes(JsonData);
             }
         }
 
@@ -172,8 +170,7 @@ namespace Prinebex
                 writer.Close();
                 ms.Close();
 
-                byte[] ret = ms.GetBuffer();
-                return ret;
+                return ms.GetBuffer();
             }
         }
 
@@ -185,8 +182,7 @@ namespace Prinebex
         {
             MemoryStream memStream = new MemoryStream(bytes);
             BinaryReader reader = new BinaryReader(memStream);
-            string data = reader.ReadString();
-            return data;
+            return reader.ReadString();
         }
     }
 }

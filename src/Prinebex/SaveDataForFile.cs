@@ -70,12 +70,10 @@ namespace Prinebex
         }
         protected override SlotSaveParam OnLoadSlotSaveParamHandle(string slotName)
         {
-            SlotSaveParam saveParam = new SlotSaveParam
+            return new SlotSaveParam
             {
                 icon = LoadSlotCapture(slotName)
             };
-
-            return saveParam;
         }
 
         Texture2D LoadSlotCapture(string slotName)
@@ -164,8 +162,8 @@ namespace Prinebex
             var capturePath = GetCapturePath(slotName);
             // When saveParam is given, icon must not be null. A null icon throws here and
             // OnSaveDataHandle reports it as SaveFail.
-            var jsonBytes = icon.EncodeToPNG();
-            WriteFile(capturePath, jsonBytes, FileMode.Create);
+            var pngBytes = icon.EncodeToPNG();
+            WriteFile(capturePath, pngBytes, FileMode.Create);
         }
 
         protected override bool OnHasSlotHandle(string slotName)
