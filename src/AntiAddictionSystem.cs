@@ -345,9 +345,9 @@ public class AntiAddictionSystem : MonoBehaviour
         // yyyy-MM-dd.
         if (string.IsNullOrEmpty(day) || DateTime.Parse(day).Date != DateTime.Now.Date)
         {
-            string _day = DateTime.Now.ToString("yyyy-MM-dd");
-            Debug.Log("保存游玩天数：" + _day);
-            AntiSaveSystem.PlayDay = _day;
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Debug.Log("保存游玩天数：" + today);
+            AntiSaveSystem.PlayDay = today;
             AntiSaveSystem.PlaySeconds = 0;
             AntiSaveSystem.SaveNow();
         }

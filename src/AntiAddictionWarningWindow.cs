@@ -122,19 +122,19 @@ public class AntiAddictionWarningWindow : EgoWindow
 
                 string body = "为保护未成年人身心健康成长，根据相关政策要求，{0}";
 
-                var setting2 = AntiAddictionSystem.Instance.GetLimitPaySetting();
+                var payRange = AntiAddictionSystem.Instance.GetLimitPaySetting();
                 // If no pay range applies, the text stays empty and the window shows nothing.
-                if(setting2 != null)
+                if(payRange != null)
                 {
                     string orderDesc = _currentProperty.warningType == WarningType.limitPayOnce ? "单次" : "每月";
                     string timeDesc = _currentProperty.warningType == WarningType.limitPayOnce ? "" : "累计";
 
-                    int limitMoney = _currentProperty.warningType == WarningType.limitPayOnce ? setting2.limitMoneyOnce : setting2.limitMoneyMonth;
+                    int limitMoney = _currentProperty.warningType == WarningType.limitPayOnce ? payRange.limitMoneyOnce : payRange.limitMoneyMonth;
                     // The limits are stored in fen. Integer division truncates: 5000 becomes 50
                     // yuan, and 150 becomes 1.
                     limitMoney /= 100;//分转元
                     string desc = "";
-                    string playDesc = GetPlayerDesc(setting2.minAge, setting2.maxAge);
+                    string playDesc = GetPlayerDesc(payRange.minAge, payRange.maxAge);
                     // A limit of zero or less means no top-ups are allowed at all for this age
                     // range.
                     if(limitMoney <= 0)

@@ -13,7 +13,7 @@ namespace SOLRIVAN
             obj.AddComponent<BSCallbackListerner>();
             obj.AddComponent<BSGameSdk>();
             //游戏数据脚本，所有需要数据都需要挂在此脚本
-            var bilisdk = AddGameObjectAndComponent<BSGameScripts>(obj.gameObject.transform,"BiliBili");
+            AddGameObjectAndComponent<BSGameScripts>(obj.gameObject.transform,"BiliBili");
         }
 
         public override void Run()
