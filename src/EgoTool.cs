@@ -23,20 +23,20 @@ public static class EgoTool
 
 	public static Camera FindCameraForLayer(int layer)
 	{
-		int num = 1 << layer;
+		int layerMask = 1 << layer;
 		Camera camera = Camera.main;
 		// Camera.main is taken without checking enabled. The other cameras must be enabled.
 		// Returns null when no camera renders the layer.
-		if (camera && ((camera.cullingMask & num) != 0))
+		if (camera && ((camera.cullingMask & layerMask) != 0))
 		{
 			return camera;
 		}
-		Camera[] array = new Camera[Camera.allCamerasCount];
-		int num2 = Camera.GetAllCameras(array);
-		for (int i = 0; i < num2; i++)
+		Camera[] cameras = new Camera[Camera.allCamerasCount];
+		int cameraCount = Camera.GetAllCameras(cameras);
+		for (int i = 0; i < cameraCount; i++)
 		{
-			camera = array[i];
-			if (camera && camera.enabled && (camera.cullingMask & num) != 0)
+			camera = cameras[i];
+			if (camera && camera.enabled && (camera.cullingMask & layerMask) != 0)
 			{
 				return camera;
 			}
@@ -61,8 +61,8 @@ public static class EgoTool
 			if (componentsInChildren != null)
 			{
 				int i = 0;
-				int num = componentsInChildren.Length;
-				while (i < num)
+				int count = componentsInChildren.Length;
+				while (i < count)
 				{
 					Collider2D collider2D = componentsInChildren[i];
 					collider2D.isTrigger = trigger;
@@ -75,9 +75,9 @@ public static class EgoTool
 	public static string FillZero(int num, int zeroNum)
 	{
 		string text = num.ToString();
-		int num2 = zeroNum - text.Length;
+		int padCount = zeroNum - text.Length;
 		// Pads only, never truncates: 7 with 3 gives "007" and 1234 with 3 stays "1234".
-		for (int i = 0; i < num2; i++)
+		for (int i = 0; i < padCount; i++)
 		{
 			text = "0" + text;
 		}
@@ -103,37 +103,37 @@ public static class EgoTool
 
 	public static float Rotation2Radian(float rotation)
 	{
-		return rotation * 3.14159274f / 180f;
+		return rotation * Mathf.PI / 180f;
 	}
 
 	public static float Radian2Rotation(float radian)
 	{
-		return radian * 180f / 3.14159274f;
+		return radian * 180f / Mathf.PI;
 	}
 
 	public static Vector2 Rotation2Point(Vector2 point, float rotation)
 	{
-		float num = EgoTool.Rotation2Radian(rotation);
-		float y;
+		float radian = EgoTool.Rotation2Radian(rotation);
+		float rotatedY;
 		float x = point.x;
-		float y2 = point.y;
+		float y = point.y;
 		// Counterclockwise rotation by degrees. (1,0) at 90 gives about (0,1).
-		float x2 = Mathf.Cos(num) * x - Mathf.Sin(num) * y2;
-		y = Mathf.Cos(num) * y2 + Mathf.Sin(num) * x;
-		return new Vector2(x2, y);
+		float rotatedX = Mathf.Cos(radian) * x - Mathf.Sin(radian) * y;
+		rotatedY = Mathf.Cos(radian) * y + Mathf.Sin(radian) * x;
+		return new Vector2(rotatedX, rotatedY);
 	}
 
 	public static float PointToAnger(Vector2 fromPoint, Vector2 toPoint)
 	{
 		Vector2 normalized = (toPoint - fromPoint).normalized;
-		float num = Vector2.Angle(normalized, Vector2.left);
+		float angle = Vector2.Angle(normalized, Vector2.left);
 		// The cross product sign picks the side of Vector2.left, extending Angle's 0..180 to
 		// 0..360. Up gives 270, down gives 90 and right gives 180.
 		if (Vector3.Cross(normalized, Vector2.left).z > 0f)
 		{
-			num = 360f - num;
+			angle = 360f - angle;
 		}
-		return num;
+		return angle;
 	}
 
 	public static float RotationBetween360(float rot)
@@ -259,8 +259,8 @@ public static class EgoTool
 		RaycastHit[] array = Physics.RaycastAll(ray.origin, ray.direction, float.PositiveInfinity, laymask);
 		List<GameObject> list = new List<GameObject>();
 		int i = 0;
-		int num = array.Length;
-		while (i < num)
+		int count = array.Length;
+		while (i < count)
 		{
 			RaycastHit raycastHit = array[i];
 			if (raycastHit.collider != null)
@@ -309,8 +309,8 @@ public static class EgoTool
 		RaycastHit2D[] array = Physics2D.RaycastAll(ray.origin, ray.direction, float.PositiveInfinity, laymask);
 		List<GameObject> list = new List<GameObject>();
 		int i = 0;
-		int num = array.Length;
-		while (i < num)
+		int count = array.Length;
+		while (i < count)
 		{
 			RaycastHit2D raycastHit2D = array[i];
 			if (raycastHit2D.collider != null)
@@ -549,8 +549,8 @@ public static class EgoTool
 			return;
 		}
 		int i = 0;
-		int num = triggers.Length;
-		while (i < num)
+		int count = triggers.Length;
+		while (i < count)
 		{
 			TriggerObject triggerObject = triggers[i];
 			if (!(triggerObject == null))
@@ -591,9 +591,9 @@ public static class EgoTool
 		return array[index];
 	}
 
-	public static T GetValueFromArray<T>(List<T> array, int index) where T : UnityEngine.Object
+	public static T GetValueFromArray<T>(List<T> list, int index) where T : UnityEngine.Object
 	{
-		if (index > array.Count - 1)
+		if (index > list.Count - 1)
 		{
 			return default(T);
 		}
@@ -601,7 +601,7 @@ public static class EgoTool
 		{
 			return default(T);
 		}
-		return array[index];
+		return list[index];
 	}
 
 	public static void LookAtDirection(Transform trans, Vector2 direction)
@@ -613,19 +613,19 @@ public static class EgoTool
 	{
 		float x = direction.x;
 		float y = direction.y;
-		float num = EgoTool.GetZAngleByDirection(direction);
+		float zAngle = EgoTool.GetZAngleByDirection(direction);
 		if (y == 0f)
 		{
 			// y may be -0, which flips the sign of x/y and so of the angle from
 			// GetZAngleByDirection; this branch always gives -90 for x>0 and 90 for x<0, and keeps
 			// the current z for a zero vector instead of using 0.
-			num = ((x > 0f) ? -90f : 90f);
+			zAngle = ((x > 0f) ? -90f : 90f);
 			if (x == 0f)
 			{
-				num = trans.rotation.eulerAngles.z;
+				zAngle = trans.rotation.eulerAngles.z;
 			}
 		}
-		Vector3 eulerAngles = new Vector3(trans.eulerAngles.x, trans.eulerAngles.y, num + zAngleOffset);
+		Vector3 eulerAngles = new Vector3(trans.eulerAngles.x, trans.eulerAngles.y, zAngle + zAngleOffset);
 		trans.eulerAngles = eulerAngles;
 	}
 
@@ -635,16 +635,16 @@ public static class EgoTool
 		float y = direction.y;
 		// Angle from +y, with positive x turning negative: (0,1) gives 0, (1,0) gives -90, (0,-1)
 		// gives -180. With x and y both 0 the quotient is NaN, which becomes 0 below.
-		float num = Mathf.Atan(x / y) * -57.295776f;
+		float angle = Mathf.Atan(x / y) * -57.295776f;
 		if (y < 0f)
 		{
-			num -= 180f;
+			angle -= 180f;
 		}
-		if (float.IsNaN(num))
+		if (float.IsNaN(angle))
 		{
-			num = 0f;
+			angle = 0f;
 		}
-		return num;
+		return angle;
 	}
 
 	public static float GetNearestRotation(float rot, float checkRot)
@@ -653,25 +653,25 @@ public static class EgoTool
 		// and checkRot -20 the forms are 340 and -20, and 340 is returned. A checkRot of 0 gives
 		// 360 or 0.
 		checkRot %= 360f;
-		float num;
-		float num2;
+		float positiveForm;
+		float negativeForm;
 		if (checkRot > 0f)
 		{
-			num = checkRot;
-			num2 = checkRot - 360f;
+			positiveForm = checkRot;
+			negativeForm = checkRot - 360f;
 		}
 		else
 		{
-			num = checkRot + 360f;
-			num2 = checkRot;
+			positiveForm = checkRot + 360f;
+			negativeForm = checkRot;
 		}
-		float num3 = Mathf.Abs(num - rot);
-		float num4 = Mathf.Abs(num2 - rot);
-		if (num3 < num4)
+		float positiveDistance = Mathf.Abs(positiveForm - rot);
+		float negativeDistance = Mathf.Abs(negativeForm - rot);
+		if (positiveDistance < negativeDistance)
 		{
-			return num;
+			return positiveForm;
 		}
-		return num2;
+		return negativeForm;
 	}
 
 	public static float GetRotationZ(Vector2 normal)
@@ -721,8 +721,8 @@ public static class EgoTool
 	{
 		// objLayer.value is read as a layer index from 0 to 31, not as a mask. The GameObject
 		// overloads pass obj.layer this way. Layer 3 in mask 8 gives true.
-		int num = 1 << objLayer.value;
-		return (layerMask.value & num) > 0;
+		int layerBit = 1 << objLayer.value;
+		return (layerMask.value & layerBit) > 0;
 	}
 
 	public static int AddToLayerMask(LayerMask sourceLayer, int value)
@@ -731,7 +731,7 @@ public static class EgoTool
 		{
 			// The power of two is added only when the bit is absent, so the sum equals a bitwise
 			// OR. Mask 5 with layer 1 gives 7.
-			return sourceLayer.value + (int)Mathf.Pow(2f, (float)value);
+			return sourceLayer.value + (int)Mathf.Pow(2f, value);
 		}
 		return sourceLayer.value;
 	}
@@ -742,7 +742,7 @@ public static class EgoTool
 		{
 			// The bit is subtracted only when present, so this equals clearing it. Mask 7 with
 			// layer 1 gives 5.
-			return sourceLayer.value - (int)Mathf.Pow(2f, (float)value);
+			return sourceLayer.value - (int)Mathf.Pow(2f, value);
 		}
 		return sourceLayer.value;
 	}
@@ -885,31 +885,31 @@ public static class EgoTool
 
 	public static Vector3[] ExchangeSmoothCurve(Vector3[] arrayToCurve, float smoothness)
 	{
-		int num;
+		int pointCount;
 		if (smoothness < 1f)
 		{
 			smoothness = 1f;
 		}
-		num = arrayToCurve.Length;
+		pointCount = arrayToCurve.Length;
 		// Samples a Bezier curve with every input point as a control point. Output count is points
-		// × round(smoothness). For 3 points and smoothness 2, num2 is 5, giving 6 samples at t =
+		// × round(smoothness). For 3 points and smoothness 2, lastSampleIndex is 5, giving 6 samples at t =
 		// 0, 0.2, … 1. An empty array makes the capacity -1, which List rejects.
-		int num2 = num * Mathf.RoundToInt(smoothness) - 1;
-		List<Vector3> list = new List<Vector3>(num2);
-		for (int i = 0; i < num2 + 1; i++)
+		int lastSampleIndex = pointCount * Mathf.RoundToInt(smoothness) - 1;
+		List<Vector3> list = new List<Vector3>(lastSampleIndex);
+		for (int i = 0; i < lastSampleIndex + 1; i++)
 		{
-			float t = Mathf.InverseLerp(0f, (float)num2, (float)i);
+			float t = Mathf.InverseLerp(0f, lastSampleIndex, i);
 			// A fresh copy is needed per sample because the de Casteljau steps below overwrite it
 			// in place. After them, index 0 holds the point at t.
-			List<Vector3> list2 = new List<Vector3>(arrayToCurve);
-			for (int j = num - 1; j > 0; j--)
+			List<Vector3> points = new List<Vector3>(arrayToCurve);
+			for (int j = pointCount - 1; j > 0; j--)
 			{
 				for (int k = 0; k < j; k++)
 				{
-					list2[k] = (1f - t) * list2[k] + t * list2[k + 1];
+					points[k] = (1f - t) * points[k] + t * points[k + 1];
 				}
 			}
-			list.Add(list2[0]);
+			list.Add(points[0]);
 		}
 		return list.ToArray();
 	}
@@ -921,16 +921,15 @@ public static class EgoTool
 
 	public static Vector2 GetCameraSizeInPixel(float orthographicSize)
 	{
-		Vector2 zero = Vector2.zero;
-		float num = orthographicSize;
-		float num2 = (float)Screen.height;
-		float num3 = (float)Screen.width / num2;
-		float num4 = num * (2f * num3);
+		Vector2 size = Vector2.zero;
+		float screenHeight = Screen.height;
+		float aspect = Screen.width / screenHeight;
+		float worldWidth = orthographicSize * (2f * aspect);
 		// Orthographic size is half the visible height in world units, scaled here by 100. For
 		// size 5 on 1920×1080 the result is about (1777.8, 1000).
-		zero.y = num * 2f * 100f;
-		zero.x = num4 * 100f;
-		return zero;
+		size.y = orthographicSize * 2f * 100f;
+		size.x = worldWidth * 100f;
+		return size;
 	}
 
 	public static string GetHierarchy(GameObject obj)
@@ -952,8 +951,8 @@ public static class EgoTool
 	public static string FixZero(int num, int zeroNum)
 	{
 		string text = num.ToString();
-		int num2 = zeroNum - text.Length;
-		for (int i = 0; i < num2; i++)
+		int padCount = zeroNum - text.Length;
+		for (int i = 0; i < padCount; i++)
 		{
 			text = "0" + text;
 		}
@@ -998,10 +997,10 @@ public static class EgoTool
 			return "<null>";
 		}
 		string fullName = obj.GetType().ToString();
-		int num = fullName.LastIndexOf('/');
-		if (num > 0)
+		int slashIndex = fullName.LastIndexOf('/');
+		if (slashIndex > 0)
 		{
-			fullName = fullName.Substring(num + 1);
+			fullName = fullName.Substring(slashIndex + 1);
 		}
 		if (!string.IsNullOrEmpty(method))
 		{
