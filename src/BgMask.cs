@@ -13,8 +13,8 @@ public class BgMask : MonoBehaviour
 
 
         Vector3 offset = transform.position + Vector3.forward;
-        var msk1 = Instantiate(bgMsk, Vector3.up * 10.4f + offset, Quaternion.identity, transform);
-        var msk2 = Instantiate(bgMsk, Vector3.down * 10.4f + offset, Quaternion.identity, transform);
+        Instantiate(bgMsk, Vector3.up * 10.4f + offset, Quaternion.identity, transform);
+        Instantiate(bgMsk, Vector3.down * 10.4f + offset, Quaternion.identity, transform);
     }
 
 }

@@ -42,11 +42,11 @@ public class CSV
         Init(asset.text);
     }
 
-    void Init(string asset)
+    void Init(string text)
     {
         // Decoding keeps a leading byte-order mark as a character. It re-encodes to these three
         // bytes, so it is found and stripped here.
-        var buffer = Encoding.UTF8.GetBytes(asset);
+        var buffer = Encoding.UTF8.GetBytes(text);
         var head = new byte[] { 0xEF, 0xBB, 0xBF };
         // With fewer than three bytes, an error is logged and the tables stay empty.
         if (buffer.Length < 3)
@@ -61,10 +61,10 @@ public class CSV
             List<byte> tmp = new List<byte>(buffer);
             tmp.RemoveRange(0, head.Length);
             buffer = tmp.ToArray();
-            asset = Encoding.UTF8.GetString(buffer);
+            text = Encoding.UTF8.GetString(buffer);
             Debug.Log(string.Format("【CSV信息】文件{0}含有BOM文件头，已自动去除！", assetName));
         }
-        List<string[]> lines = ParseCSV(asset);
+        List<string[]> lines = ParseCSV(text);
         headers = lines.Count > 0 ? lines[0] : new string[0];                 //第1行为表头
         // With no rows or fewer than two columns, an error is logged and the row tables stay empty.
         if (headers.Length < 2)             //至少定义ID和DES

@@ -48,12 +48,11 @@ public class CameraAdaption : BaseObject
 	{
 		float height = Screen.height;
 		float width = Screen.width;
-		float screenSize = 0f;
 		
 		// Fits the full design width. For example, at 1920x1080 the size is 5.4; on a 2400x1080
 		// screen (aspect 2.22) it is 1920/4.44 = 432, giving 4.32.
 		float scale = width * 1f / height;
-		screenSize = devWidth / (2f * scale);
+		float screenSize = devWidth / (2f * scale);
 		thisCamera.orthographicSize = screenSize * 0.01f;
         cameraSize = thisCamera.orthographicSize;
     }

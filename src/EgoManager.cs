@@ -562,10 +562,10 @@ public class EgoManager : BaseObject {
 	// ------------- 适配iphoneX -------------
 	/** 是否是全面屏手机 */
 	public static bool IsFullDisplay(){
-		float e = Screen.height;
+		float screenHeight = Screen.height;
 		// Width over height, true only above 1.86. A portrait screen gives a ratio below 1, so it
 		// is always false.
-		return !(Screen.width*1.0f / e <= fullDisplayAspectRatio);
+		return !(Screen.width*1.0f / screenHeight <= fullDisplayAspectRatio);
 	}
 	
 	/** 是否是iPhoneX */

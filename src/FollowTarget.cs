@@ -18,11 +18,11 @@ public class FollowTarget : BaseObject
 		if(target && enabled)
 		{
 			Vector3 pos = target.transform.position + offset;
-			float dist = tweenSpeed * Time.deltaTime;
+			float factor = tweenSpeed * Time.deltaTime;
 			Vector3 curPos = transform.position;
-			if(followX) curPos.x = Mathf.Lerp(curPos.x, pos.x, dist);
-			if(followY) curPos.y = Mathf.Lerp(curPos.y, pos.y, dist);
-			if(followZ) curPos.z = Mathf.Lerp(curPos.z, pos.z, dist);
+			if(followX) curPos.x = Mathf.Lerp(curPos.x, pos.x, factor);
+			if(followY) curPos.y = Mathf.Lerp(curPos.y, pos.y, factor);
+			if(followZ) curPos.z = Mathf.Lerp(curPos.z, pos.z, factor);
 			transform.position = curPos;
 		}
 	}

@@ -249,14 +249,14 @@ public class GUIControl
 		if (currentScene != state)
 		{
 			//老的关闭
-			ScreenName tempState = currentScene;
+			ScreenName oldState = currentScene;
 			// currentScene is updated before the old scene closes, so code running during the
 			// close already sees the new name.
 			currentScene = state;
-			if (tempState != ScreenName.None)
+			if (oldState != ScreenName.None)
 			{
 				// The close path ignores arg.
-				ChangeUI(GetScene(tempState), false, arg);
+				ChangeUI(GetScene(oldState), false, arg);
 			}
 			//新的打开
 			if (currentScene != ScreenName.None)
@@ -265,7 +265,7 @@ public class GUIControl
 			}
 
 			if (On_SceneChangeHandle != null) {
-				On_SceneChangeHandle(tempState, state);
+				On_SceneChangeHandle(oldState, state);
 			}
 		}
 	}
@@ -419,9 +419,8 @@ public class GUIControl
 		ChangeUI(window, show, extraParam, arg);
 		if (show && window != null)
 		{
-			EgoWindow egoWindow = window as EgoWindow;
 			// Brings the window to the front even when it was already open.
-			egoWindow.SetTopDepth();
+			window.SetTopDepth();
 		}
 	}
 

@@ -177,19 +177,19 @@ public class MouseControlBase
 
         // Only exact unit vectors set a flag. A partial or diagonal value such as (0.5, 0) still
         // calls the down handler, with all flags false, and leaves the saved direction unchanged.
-        bool b = vec == Vector2.up && !isAxisDown;
-        bool c = vec == Vector2.down && !isAxisDown;
-        bool d = vec == Vector2.left && !isAxisDown;
-        bool e = vec == Vector2.right && !isAxisDown;
+        bool up = vec == Vector2.up && !isAxisDown;
+        bool down = vec == Vector2.down && !isAxisDown;
+        bool left = vec == Vector2.left && !isAxisDown;
+        bool right = vec == Vector2.right && !isAxisDown;
 
         if (axisEnum == 0)
         {
-            OnLeftAxisDown(d, e, b, c);
+            OnLeftAxisDown(left, right, up, down);
         }
 
         if (axisEnum == 1)
         {
-            OnRightAxisDown(d, e, b, c);
+            OnRightAxisDown(left, right, up, down);
         }
 
         // Set after the callback, so each press produces one down event.

@@ -173,14 +173,10 @@ public class MouseModelManager : MonoBehaviour
             return defaultValue;
         }
 
-        Vector3 belongFBHandle = Vector3.zero;
-
-        belongFBHandle = defaultValue;
-
         // While the cursor is hidden, the real pointer position passes through.
         if (!INSTANCE.mouse.IsShow)
         {
-            return belongFBHandle;
+            return defaultValue;
         }
         return INSTANCE.WorldToScreenPoint();
 
