@@ -351,7 +351,7 @@ namespace UnityEngine.Headless
 
 		static void Finish(Coroutine c)
 		{
-			c.m_Done = c.m_Finished = true;
+			c.m_Done = true;
 			List<Coroutine> waiters = c.m_Waiters;
 			c.m_Waiters = null;
 			if (waiters != null)

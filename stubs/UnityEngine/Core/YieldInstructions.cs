@@ -17,7 +17,7 @@ namespace UnityEngine
 		internal object m_Wait;
 		internal int m_WaitFrame;
 		internal double m_WaitUntil;
-		internal bool m_Done, m_Finished;
+		internal bool m_Done;
 		internal List<Coroutine> m_Waiters;
 		internal Coroutine() { }
 	}

@@ -46,7 +46,7 @@ namespace UnityEngine.EventSystems
 				var p = left;
 				if (b > 0)
 				{
-					p = Get(-1 - b, es, out created);
+					p = Get(PointerInputModule.kMouseLeftId - b, es, out created);
 					p.Reset();
 					p.position = left.position; p.delta = left.delta; p.pointerCurrentRaycast = left.pointerCurrentRaycast;
 					p.button = (PointerEventData.InputButton)b;

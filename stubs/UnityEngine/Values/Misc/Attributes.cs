@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-	/// <summary>Marks a non-public field as serialized (CORE's prefab data, Instantiate and JsonUtility honour it).</summary>
+	/// <summary>Marks a non-public field as serialized (Unity's prefab data, Instantiate and JsonUtility honour it).</summary>
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
