@@ -28,13 +28,11 @@ public class ArtistAchievement : AchievementOpen
     {
         var itemIds = GetAllId;
         var unlcok = true;
-        var text = "";
         int count = 0;
         foreach (var item in itemIds)
         {
             var state = GameController.GetArtist("Artist_" + item);
             
-            text += "Artist_" + item + "\t:" + state + "\n";
             if (state != "unlock")
             {
                 unlcok = false;

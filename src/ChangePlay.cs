@@ -15,9 +15,7 @@ public class ChangePlay : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // This local hides the field; SetState still writes the field.
-        var state = startState;
-        SetState(state);
+        SetState(startState);
     }
 
 

@@ -176,14 +176,14 @@ public static class ConfigManager
 
     public static string GetDialogTextById(string id)
     {
-        DialogVO did = GetConfig(id, dialogList);
-        if(did.dialog == null)
+        DialogVO vo = GetConfig(id, dialogList);
+        if(vo.dialog == null)
         {
             return "";
         }
         else
         {
-            return did.dialog;
+            return vo.dialog;
         }
     }
 
@@ -202,9 +202,9 @@ public static class ConfigManager
         get { return languageList; }
     }
 
-    public static LanguageVO GetLanguageConfig(LanguageId did)
+    public static LanguageVO GetLanguageConfig(LanguageId languageId)
     {
-        return GetConfig(((int)did).ToString(), languageList);
+        return GetConfig(((int)languageId).ToString(), languageList);
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ class EndScene : EgoScene {
 
 			endInfo.ChangeText(text);
 			// This is called only on the first-playthrough path.
-			GameController.GetRecurrentToNumber();
+			GameController.SetRecurrentTwoNumber();
 		}
 
 		showEnd1.SetActive(recurrentNumber <= 1);

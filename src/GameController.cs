@@ -67,7 +67,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         // "null" is the fallback when nothing is saved, and then a fresh GameData goes through the
         // same JSON path as a loaded save.
         string data = SaveDataManager.GetData("GameData", "null");
-        if (data == "null" && data == "null")
+        if (data == "null")
         {
             data = JsonUtility.ToJson(new GameData());
         }
@@ -91,8 +91,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
     {
         string json = GetGameConfigTextAsset().text;
         Debug.Log("载入游戏配置");
-        GameConfig gameConfig = JsonUtility.FromJson<GameConfig>(json);
-        return gameConfig;
+        return JsonUtility.FromJson<GameConfig>(json);
     }
 
     public static TextAsset GetGameConfigTextAsset()
@@ -102,11 +101,11 @@ public class GameController : EgoModule, IAchivementController, IAudioController
 
     private void Update()
     {
-        // Throttled autosave. With seeSaveDataTime 10, a SaveData at t=12 writes at once, and the
+        // Throttled autosave. With nextSaveTime 10, a SaveData at t=12 writes at once, and the
         // next write comes no sooner than t=17.
-        if (IsInit && isNeedSave && seeSaveDataTime <= Time.time)
+        if (IsInit && isNeedSave && nextSaveTime <= Time.time)
         {
-            seeSaveDataTime = Time.time + 5;
+            nextSaveTime = Time.time + 5;
             SaveNow();
         }
 
@@ -486,12 +485,12 @@ public class GameController : EgoModule, IAchivementController, IAudioController
             // Order matters. The fade-out coroutine runs up to its first yield straight away,
             // copying BGMAudio2's clip, volume and position before the fade-in swaps the clip.
             StartCoroutine(BGMAudio1OutPlay());
-            StartCoroutine(BGMAudio1InPlay(audioData));
+            StartCoroutine(BGMAudio2InPlay(audioData));
         }
        
     }
 
-    private IEnumerator BGMAudio1InPlay(AudioData audioData)
+    private IEnumerator BGMAudio2InPlay(AudioData audioData)
     {
         float volume = audioData.volume * BGMAudioVolume;
         This.BGMAudio2.clip = audioData.Clip;
@@ -518,7 +517,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         This.BGMAudio1.clip = This.BGMAudio2.clip;
         This.BGMAudio1.volume = This.BGMAudio2.volume;
         This.BGMAudio1.time = This.BGMAudio2.time;
-        // Play, not UnPause: BGMAudio1 was never playing (UnPause starts nothing), so the old track would be silent.
+        // BGMAudio1 is not playing here and UnPause starts nothing, so Play starts the old track.
         This.BGMAudio1.Play();
         float startVolume = This.BGMAudio1.volume;
         float endVolume = 0;
@@ -534,15 +533,15 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         This.BGMAudio1.Pause();
     }
 
-    internal static void PlayEffectAudio(string v)
+    internal static void PlayEffectAudio(string audioName)
     {
-        Debug.Log("播放音效:" + v);
-        PlayEffectAudio(GetAudioData(v));
+        Debug.Log("播放音效:" + audioName);
+        PlayEffectAudio(GetAudioData(audioName));
     }
 
-    public static AudioData GetAudioData(string v)
+    public static AudioData GetAudioData(string audioName)
     {
-        return GameConfig.audioConfig.effects.Find((AudioData effect) => { return effect.name == v; });
+        return GameConfig.audioConfig.effects.Find((AudioData effect) => { return effect.name == audioName; });
     }
 
     public static void PlayEffectAudio(AudioData audioData)
@@ -703,7 +702,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
     #region 动态条件
 
     /// <summary>
-    /// Returns 0 without an instance. A value above 1 marks a replay; GetRecurrentToNumber sets 2.
+    /// Returns 0 without an instance. A value above 1 marks a replay; SetRecurrentTwoNumber sets 2.
     /// </summary>
     internal static int GetRecurrentNumber()
     {
@@ -1103,7 +1102,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
         GameController.SaveData();
     }
 
-    public static void GetRecurrentToNumber()
+    public static void SetRecurrentTwoNumber()
     {
         // Prepares a replay: the saved level becomes "ccEnding", the count becomes 2, and the save
         // is written at once.
@@ -1120,7 +1119,7 @@ public class GameController : EgoModule, IAchivementController, IAudioController
     /// <summary>
     /// Starts at 0, so the first save is never delayed.
     /// </summary>
-    private float seeSaveDataTime;
+    private float nextSaveTime;
 
     #endregion
 }

@@ -100,8 +100,7 @@ public class GameData
 
     public bool HasGetedBuy(string name)
     {
-        var isContain = buyTipItems.FindIndex(item => name == item.buyId) != -1;
-        return isContain;
+        return buyTipItems.FindIndex(item => name == item.buyId) != -1;
     }
 
     /// <summary>

@@ -40,6 +40,6 @@ public class GameSceneControl : BaseObject
 
     public void SetRecurrentTwoNumber()
     {
-        GameController.GetRecurrentToNumber();
+        GameController.SetRecurrentTwoNumber();
     }
 }

@@ -98,25 +98,25 @@ public class GraphicLine : BaseObject, IDragHandler, IPointerDownHandler, IPoint
 		}
 	}
 
-	private void ReScaleTexture(Texture2D text) {
-		TextureScale.Point(text, Screen.width, Screen.height);
+	private void ReScaleTexture(Texture2D texture) {
+		TextureScale.Point(texture, Screen.width, Screen.height);
 	}
 
 	private void SaveImage() {
 		for (int i = 0; i < rawImages.Count; i++) {
 			if (IsDirty(i)) {
-				SaveText(i, (Texture2D)rawImages[i].texture);
+				SaveTexture(i, (Texture2D)rawImages[i].texture);
 				SetDirty(i, false);
 			}
 		}
 	}
 
-	private void SaveText(int index, Texture2D text) {
+	private void SaveTexture(int index, Texture2D texture) {
 		string path = GetSavePath(index);
-		if (text == null) {
+		if (texture == null) {
 			return;
 		}
-		byte[] bytes = text.EncodeToPNG();
+		byte[] bytes = texture.EncodeToPNG();
 
 		// Write exceptions are swallowed, and SaveImage clears the dirty flag either way.
 		try {

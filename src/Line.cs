@@ -125,29 +125,29 @@ public class Line : MonoBehaviour
             });
         }
 
-        List<int> index1s;
-        index1s = new List<int>();
+        List<int> cutIndices;
+        cutIndices = new List<int>();
         // Points within size of posi mark the cut.
         for (int i = 0; i < pointList.Count; i++)
         {
             if ((pointList[i] - posi).magnitude < size)
             {
-                index1s.Add(i);
+                cutIndices.Add(i);
             }
         }
 
         // The piece before the first cut point and the piece after the last cut point are each kept
-        // if they have at least 3 points. An empty index1s throws at index1s[0], and the catch
+        // if they have at least 3 points. An empty cutIndices throws at cutIndices[0], and the catch
         // leaves no new pieces.
         try
         {
-            if (index1s[0] > 2)
+            if (cutIndices[0] > 2)
             {
-                CreateLine(lines).SetPositions(pointList.GetRange(0, index1s[0]).ToArray());
+                CreateLine(lines).SetPositions(pointList.GetRange(0, cutIndices[0]).ToArray());
             }
-            if (index1s[index1s.Count - 1] < pointList.Count - 3)
+            if (cutIndices[cutIndices.Count - 1] < pointList.Count - 3)
             {
-                CreateLine(lines).SetPositions(pointList.GetRange(index1s[index1s.Count - 1] + 1, pointList.Count - index1s[index1s.Count - 1] - 1).ToArray());
+                CreateLine(lines).SetPositions(pointList.GetRange(cutIndices[cutIndices.Count - 1] + 1, pointList.Count - cutIndices[cutIndices.Count - 1] - 1).ToArray());
             }
         }
         catch (System.Exception)
@@ -156,7 +156,7 @@ public class Line : MonoBehaviour
         }
 
         // With no point erased, this line stays and is returned as the only piece.
-        if (index1s.Count > 0)
+        if (cutIndices.Count > 0)
         {
             Destroy(gameObject);
         }

@@ -141,12 +141,12 @@ public class OptionScene : EgoScene
 
     public void UpdateAni()
     {
-        languageAni.initialSkinName = GetAkinName();
+        languageAni.initialSkinName = GetSkinName();
         languageAni.Initialize(true);
 
         // Icons match on the first two letters of the skin name, so "zhs" and "zht" share the "zh"
         // sprites. At least one sprite must match before padding.
-        var images = sprites.FindAll(item => item.name.StartsWith(GetAkinName().Substring(0, 2)));
+        var images = sprites.FindAll(item => item.name.StartsWith(GetSkinName().Substring(0, 2)));
         // Pads to five icons by repeating random picks.
         while (images.Count < 5)
         {
@@ -176,8 +176,8 @@ public class OptionScene : EgoScene
             tweenRotation.to = new Vector3(0, 0, UnityEngine.Random.Range(-360, 360));
             tweenRotation.tweenFactor = t;
 
-            var text = item.GetComponent<TweenColor>();
-            text.PlayForward();
+            var tweenColor = item.GetComponent<TweenColor>();
+            tweenColor.PlayForward();
         }
     }
 
@@ -197,7 +197,7 @@ public class OptionScene : EgoScene
     /// <summary>
     /// Any unlisted language gives an empty name, and UpdateAni's Substring(0, 2) then throws.
     /// </summary>
-    private string GetAkinName()
+    private string GetSkinName()
     {
         switch (UserData.CurrentLanguage)
         {

@@ -45,14 +45,14 @@ public class RandomActionEvent : BaseActionEvent
             return;
         }
 
-        float size = 0;
+        float cumulativeWeight = 0;
         // Weighted pick. With weights 1 and 3, a roll below 1 picks the first and any other roll
         // picks the second. Zero-weight entries are never chosen.
         float randomWeight = UnityEngine.Random.Range(0, allWeight);
         foreach (var item in Actions)
         {
-            size += item.weight;
-            if (randomWeight < size)
+            cumulativeWeight += item.weight;
+            if (randomWeight < cumulativeWeight)
             {
                 item.Action.Invoke();
                 return;

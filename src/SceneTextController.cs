@@ -28,37 +28,37 @@ public class SceneTextController : TouchInput
             {
                 dialogs.Add(id);
             }
-            var levellevelNameComb = EgoManager.Current.CurrentLevel.Substring(2).Split('_');
+            var levelNameParts = EgoManager.Current.CurrentLevel.Substring(2).Split('_');
 
-            if (levellevelNameComb.Length == 1)
+            if (levelNameParts.Length == 1)
             {
                 // A single number n selects ids 2000 + 10n up to 2009 + 10n, e.g. n = 3 gives 2030
                 // to 2039. int.Parse throws on non-numeric text.
-                var sceneIndex = int.Parse(levellevelNameComb[0]);
-                var findR = dialogs.FindAll((int id) =>
+                var sceneIndex = int.Parse(levelNameParts[0]);
+                var matchingIds = dialogs.FindAll((int id) =>
                 {
                     int startLineID = sceneIndex * 10 + 2000;
                     return id >= startLineID && id < startLineID + 10;
                 });
-                foreach (var childid in findR)
+                foreach (var childid in matchingIds)
                 {
                     dialogIds.Add((DialogId)childid);
                 }
             }
             else
             {
-                foreach (var a in levellevelNameComb)
+                foreach (var a in levelNameParts)
                 {
                     Debug.Log(a);
                 }
-                var findR = dialogs.FindAll((id) =>
+                var matchingIds = dialogs.FindAll((id) =>
                 {
                     // Only the first two parts are used. Parts "1" and "2" give 2120, so ids 2120
                     // to 2129 are selected.
-                    int startLineID = int.Parse("2" + levellevelNameComb[0] + levellevelNameComb[1] + "0");
+                    int startLineID = int.Parse("2" + levelNameParts[0] + levelNameParts[1] + "0");
                     return id >= startLineID && id < startLineID + 10;
                 });
-                foreach (var childid in findR)
+                foreach (var childid in matchingIds)
                 {
                     dialogIds.Add((DialogId)childid);
                 }

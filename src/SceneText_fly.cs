@@ -29,9 +29,9 @@ public class SceneText_fly : SceneText
         // A repeated call (the language reload) replaces the rows of the earlier text.
         GameUtils.SetInstancesNumber<Transform>(lineItems, lineTextGroup, 0, transform);
         textMap.Clear();
-        foreach (var language in lineString)
+        foreach (var line in lineString)
         {
-            char[] charsString = language.ToCharArray();
+            char[] charsString = line.ToCharArray();
             List<Text> textItem = new List<Text>();
             Transform item = Instantiate(lineTextGroup, transform);
             item.gameObject.SetActive(true);

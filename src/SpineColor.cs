@@ -25,9 +25,9 @@ public class SpineColor : MonoBehaviour
     /// <summary>
     /// The argument is a curve input, not the alpha itself.
     /// </summary>
-    public void SetColorA(float size)
+    public void SetColorA(float time)
     {
-        skeletonAnimation.skeleton.SetColor(new Color(1, 1, 1, animationCurve.Evaluate(size)));
+        skeletonAnimation.skeleton.SetColor(new Color(1, 1, 1, animationCurve.Evaluate(time)));
     }
 
     IEnumerator EffectStart()

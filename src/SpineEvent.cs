@@ -119,11 +119,11 @@ public class SpineEvent:BaseObject
             }
         }
     }
-    public void SetColorA(float size)
+    public void SetColorA(float alpha)
     {
         var color = SkeletonAnimation.skeleton.GetColor();
-        // size is applied as alpha, expected in 0..1; RGB stay unchanged.
-        SkeletonAnimation.skeleton.SetColor(new Color(color.r, color.g, color.b, size));
+        // alpha is expected in 0..1; RGB stay unchanged.
+        SkeletonAnimation.skeleton.SetColor(new Color(color.r, color.g, color.b, alpha));
     }
     public void SetZIndex(int z)
     {

@@ -6,12 +6,12 @@ using UnityEngine.Events;
 
 public class SpineEventUGUI : BaseObject
 {
-    SkeletonGraphic skeletonAnimation;
+    SkeletonGraphic skeletonGraphic;
     /// <summary>
     /// UI version of SpineEvent; looks up the SkeletonGraphic on this GameObject on first use and
     /// caches it.
     /// </summary>
-    public new SkeletonGraphic SkeletonAnimation => skeletonAnimation ?? (skeletonAnimation = GetComponent<SkeletonGraphic>());
+    public new SkeletonGraphic SkeletonAnimation => skeletonGraphic ?? (skeletonGraphic = GetComponent<SkeletonGraphic>());
 
     [SpineAnimation]
     public string animationNmae;
@@ -114,11 +114,11 @@ public class SpineEventUGUI : BaseObject
             }
         }
     }
-    public void SetColorA(float size)
+    public void SetColorA(float alpha)
     {
         var color = SkeletonAnimation.Skeleton.GetColor();
-        // size is applied as alpha, expected in 0..1; RGB stay unchanged.
-        SkeletonAnimation.Skeleton.SetColor(new Color(color.r, color.g, color.b, size));
+        // alpha is expected in 0..1; RGB stay unchanged.
+        SkeletonAnimation.Skeleton.SetColor(new Color(color.r, color.g, color.b, alpha));
     }
     public void SetZIndex(int z)
     {

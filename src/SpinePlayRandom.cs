@@ -61,10 +61,9 @@ public class SpinePlayRandom : MonoBehaviour
             randomTime = false;
             foreach (var v in skeletonAnimation.AnimationState.Tracks)
             {
-                var m = v;
                 // Runs only on the first Play: e.g. AnimationEnd 2 s and Random.value 0.25 starts
                 // the track at 0.5 s, so instances begin out of step.
-                v.AnimationStart = m.AnimationLast = m.AnimationEnd * Random.value;
+                v.AnimationStart = v.AnimationLast = v.AnimationEnd * Random.value;
             }
         }
     }
